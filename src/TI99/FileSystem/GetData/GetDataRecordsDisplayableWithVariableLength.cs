@@ -1,0 +1,22 @@
+using System;
+using System.Text;
+
+namespace Web99.TI99.FileSystem.GetData
+{
+    /// <summary>
+    /// Reads one variable-length display record, whose first byte is its length.
+    /// </summary>
+    public static class GetDataRecordsDisplayableWithVariableLength
+    {
+        // Gets the data records for displayable files with variable length records
+        public static string GetDataRecords(byte[] binary)
+        {
+            int recordLength = binary[0];
+
+            // The count is capped at what the buffer holds after the length byte. It includes one
+            // byte beyond the stated length when that byte is available.
+            string records = Encoding.Default.GetString(binary, 1, Math.Min(recordLength + 1, binary.Length - 1));
+            return records;
+        }
+    }
+}
