@@ -53,7 +53,7 @@ namespace Web99.ByteOperations {
 		/// <param name="basic">The original byte array.</param>
 		/// <param name="extension">the byte to be appended to the array.</param>
 		/// <returns>A single byte array containing the base byte and the appended extended byte.</returns>
-		public static byte[] ExtendByteArrayWithByte(byte[] basic, byte extension) {
+		public static byte[] ExtendByteArrayWithByte(this byte[] basic, byte extension) {
 			// A null base starts a new one-byte array, so callers can build up an array from null
 			// one byte at a time.
 			if (basic == null) {
@@ -71,7 +71,7 @@ namespace Web99.ByteOperations {
 		/// </summary>
 		/// <param name="input">The ASCII string to convert.</param>
 		/// <returns>A single byte array.</returns>
-		public static byte[] ConvertToInternal(string input) {
+		public static byte[] ConvertToInternal(this string input) {
 			int inputLength = input.Length;
 			// Length-prefixed layout: byte 0 holds the string length and the characters follow, so
 			// "ABC" becomes 03 41 42 43.
@@ -167,7 +167,7 @@ namespace Web99.ByteOperations {
 		/// <returns>A byte array of the specified length from the specified position.</returns>
 		/// <exception cref="ArgumentNullException" />
 		/// <exception cref="ArgumentOutOfRangeException" />
-		public static byte[] ReadMultipleByte(FileStream filestream, int position, int length) {
+		public static byte[] ReadMultipleByte(this FileStream filestream, int position, int length) {
 			Web99.Diagnostics.Assert.ArgumentNotNull(filestream, "filestream");
 			Web99.Diagnostics.Assert.ArgumentNotNull(position, "position");
 			Web99.Diagnostics.Assert.ArgumentNotNull(length, "length");
@@ -232,7 +232,7 @@ namespace Web99.ByteOperations {
 		/// </summary>
 		/// <param name="hex">The hex string.</param>
 		/// <returns>A byte array from the hexadecimal string</returns>
-		public static byte[] GetByteArrayFromHash(string hex) {
+		public static byte[] GetByteArrayFromHash(this string hex) {
 			Assert.ArgumentNotNull(hex, "hex");
 			// Takes two hex digits at every even index, so "0AFF" becomes { 0x0A, 0xFF }; an
 			// odd-length string throws on its last single digit.

@@ -99,7 +99,7 @@ namespace Web99.RS232
                     // The chosen hit stores a reference, and the binary is loaded from the
                     // document whose TIFILEBINARYHASH matches that reference.
                     var document = Search.GetDocumentByTermMatch(session.Search, "TIFILEBINARYHASH", session.Search.Doc(session.SearchResult[selection - 1].Doc).Get("TIFILEBINARYREFERENCE"));
-                    session.TiProgram = document.GetBinaryValue("BINARY");
+                    session.TiProgram = document.GetBinaryValue("BINARY").Bytes;
                     session.BytesToTransfer = session.TiProgram.Length;
                     // Always adds one, so an exact multiple of 256 also counts one extra sector.
                     // For 512 bytes this gives 3.

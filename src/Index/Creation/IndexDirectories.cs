@@ -34,12 +34,12 @@ namespace Web99.Index.Creation
                 log.NoType(string.Format("Elapsed={0}", timer.Elapsed));
                 log.NoType("Lucene Index Optimizing...");
                 // Optimize runs before Commit, so the committed index is the merged one.
-                writer.Optimize();
+                writer.ForceMerge(1);
                 log.NoType("Lucene Index Commit...");
                 writer.Commit();
                 // The searcher is rebuilt from the writer's reader after commit so searches see
                 // the new documents; on IOException the caller's searcher is returned unchanged.
-                searcher = new IndexSearcher(writer.GetReader());
+                searcher = new IndexSearcher(writer.GetReader(true));
                 log.NoType("You can click on 'Find Duplicates' now.");
             }
             catch (IOException ie)

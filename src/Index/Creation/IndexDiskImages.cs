@@ -5,7 +5,7 @@ using System.IO;
 using Web99.TI99.FileSystem.Entities;
 using Web99.Index.Documents.Add;
 using Web99.UI;
-using Version = Lucene.Net.Util.Version;
+using Version = Lucene.Net.Util.LuceneVersion;
 
 namespace Web99.Index.Creation {
 
@@ -33,7 +33,7 @@ namespace Web99.Index.Creation {
 				if (!diskClone.Disk.BadVolume) {
 
 				// Add a Disk Image and Disk as a seed for this index operation if there are no documents in the index.
-				if (writer.NumDocs() == 0) {
+				if (writer.NumDocs == 0) {
 					// NumDocs counts documents the writer holds uncommitted too, so only the very
 					// first disk of an empty index takes this path.
 					AddDocument.AddDiskClone(diskClone, writer);

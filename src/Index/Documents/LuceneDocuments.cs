@@ -26,7 +26,7 @@ namespace Web99.Index.Documents
             diskCloneDocument.Add(new Field("DISKNAME", diskClone.Disk.DiskName, Field.Store.YES, Field.Index.ANALYZED_NO_NORMS));
             // Byte-array fields are stored only, never indexed; they keep the raw name bytes for
             // exact display or comparison.
-            diskCloneDocument.Add(new Field("DISKNAME-BYTEFORMAT", diskClone.Disk.DiskNameByteArray, Field.Store.YES));
+            diskCloneDocument.Add(new StoredField("DISKNAME-BYTEFORMAT", diskClone.Disk.DiskNameByteArray));
             return diskCloneDocument;
         }
 
@@ -40,12 +40,12 @@ namespace Web99.Index.Documents
             diskDocument.Add(new Field("DOCUMENTTYPE", "DISK", Field.Store.YES, Field.Index.NOT_ANALYZED_NO_NORMS));
             diskDocument.Add(new Field("DISKHASH", disk.DiskHash, Field.Store.YES, Field.Index.NOT_ANALYZED_NO_NORMS));
             diskDocument.Add(new Field("DISKNAME", disk.DiskName, Field.Store.YES, Field.Index.ANALYZED_NO_NORMS));
-            diskDocument.Add(new Field("DISKNAME-BYTEFORMAT", disk.DiskNameByteArray, Field.Store.YES));
+            diskDocument.Add(new StoredField("DISKNAME-BYTEFORMAT", disk.DiskNameByteArray));
             // Numeric fields are indexed (third argument true) so range queries on sizes and
             // sector counts work.
-            diskDocument.Add(new NumericField("DISKSIZE", Field.Store.YES, true).SetIntValue(disk.DiskSize));
-            diskDocument.Add(new NumericField("SECTORSFREE", Field.Store.YES, true).SetIntValue(disk.SectorsFree));
-            diskDocument.Add(new NumericField("SECTORSUSED", Field.Store.YES, true).SetIntValue(disk.SectorsUsed));
+            diskDocument.Add(new Int32Field("DISKSIZE", disk.DiskSize, Field.Store.YES));
+            diskDocument.Add(new Int32Field("SECTORSFREE", disk.SectorsFree, Field.Store.YES));
+            diskDocument.Add(new Int32Field("SECTORSUSED", disk.SectorsUsed, Field.Store.YES));
             // Booleans are stored as "TRUE" or "FALSE" so exact term queries need upper case.
             diskDocument.Add(new Field("CORRECTVIB", disk.CorrectVib.ToString().ToUpper(), Field.Store.YES, Field.Index.NOT_ANALYZED_NO_NORMS));
             // Every new DISK, DISKFILERECORD, TIFILE and TIFILEBINARY document starts with
@@ -71,11 +71,11 @@ namespace Web99.Index.Documents
             diskFileRecordDoc.Add(new Field("DISKFILERECORDHASH", record.DiskFileRecordHash, Field.Store.YES, Field.Index.NOT_ANALYZED_NO_NORMS));
             diskFileRecordDoc.Add(new Field("UNCHECKED", "1", Field.Store.YES, Field.Index.NOT_ANALYZED_NO_NORMS));
             diskFileRecordDoc.Add(new Field("FILENAME", record.TiFile.FileName, Field.Store.YES, Field.Index.ANALYZED_NO_NORMS));
-            diskFileRecordDoc.Add(new Field("FILENAME-BYTEFORMAT", record.TiFile.FileNameByteArray, Field.Store.YES));
+            diskFileRecordDoc.Add(new StoredField("FILENAME-BYTEFORMAT", record.TiFile.FileNameByteArray));
             // Unlike the DISK and DISKCLONE documents, the disk name here is not analyzed, so it
             // matches only as the whole name.
             diskFileRecordDoc.Add(new Field("DISKNAME", record.DiskName, Field.Store.YES, Field.Index.NOT_ANALYZED_NO_NORMS));
-            diskFileRecordDoc.Add(new Field("DISKNAME-BYTEFORMAT", record.DiskNameByteArray, Field.Store.YES));
+            diskFileRecordDoc.Add(new StoredField("DISKNAME-BYTEFORMAT", record.DiskNameByteArray));
             diskFileRecordDoc.Add(new Field("TIFILEBINARYREFERENCE", record.TiFile.TiFileBinary.TiFileBinaryHash, Field.Store.YES, Field.Index.NOT_ANALYZED_NO_NORMS));
 
             return diskFileRecordDoc;
@@ -91,12 +91,12 @@ namespace Web99.Index.Documents
             tiFileDocument.Add(new Field("DOCUMENTTYPE", "TIFILE", Field.Store.YES, Field.Index.NOT_ANALYZED_NO_NORMS));
             tiFileDocument.Add(new Field("TIFILEBINARYREFERENCE", tifile.TiFileBinary.TiFileBinaryHash, Field.Store.YES, Field.Index.NOT_ANALYZED_NO_NORMS));
             tiFileDocument.Add(new Field("FILENAME", tifile.FileName, Field.Store.YES, Field.Index.ANALYZED_NO_NORMS));
-            tiFileDocument.Add(new Field("FILENAME-BYTEFORMAT", tifile.FileNameByteArray, Field.Store.YES));
-            tiFileDocument.Add(new NumericField("SECTORS", Field.Store.YES, true).SetIntValue(tifile.TiFileBinary.Sectors));
+            tiFileDocument.Add(new StoredField("FILENAME-BYTEFORMAT", tifile.FileNameByteArray));
+            tiFileDocument.Add(new Int32Field("SECTORS", tifile.TiFileBinary.Sectors, Field.Store.YES));
             tiFileDocument.Add(new Field("TYPE", tifile.TiFileBinary.Type, Field.Store.YES, Field.Index.NOT_ANALYZED_NO_NORMS));
             tiFileDocument.Add(new Field("TIFILEHASH", tifile.TiFileHash, Field.Store.YES, Field.Index.NOT_ANALYZED_NO_NORMS));
             tiFileDocument.Add(new Field("UNCHECKED", "1", Field.Store.YES, Field.Index.NOT_ANALYZED_NO_NORMS));
-            tiFileDocument.Add(new NumericField("FILESIZE", Field.Store.YES, true).SetIntValue(tifile.TiFileBinary.FileSize));
+            tiFileDocument.Add(new Int32Field("FILESIZE", tifile.TiFileBinary.FileSize, Field.Store.YES));
 
             // SOURCE is added only when there is text; documents without it simply have no SOURCE
             // field.
@@ -119,11 +119,11 @@ namespace Web99.Index.Documents
             tifileBinaryDocument.Add(new Field("DOCUMENTTYPE", "TIFILEBINARY", Field.Store.YES, Field.Index.NOT_ANALYZED_NO_NORMS));
             // The whole file content is stored here, separate from the TIFILE metadata, so
             // identical contents can share one binary via TIFILEBINARYHASH.
-            tifileBinaryDocument.Add(new Field("BINARY", tifile.TiFileBinary.Binary, Field.Store.YES));
-            tifileBinaryDocument.Add(new NumericField("EOF", Field.Store.YES, true).SetIntValue(tifile.TiFileBinary.LogicalRecords.EndOfFileOffset));
+            tifileBinaryDocument.Add(new StoredField("BINARY", tifile.TiFileBinary.Binary));
+            tifileBinaryDocument.Add(new Int32Field("EOF", tifile.TiFileBinary.LogicalRecords.EndOfFileOffset, Field.Store.YES));
             // The field name RECORDSPERSECTOR is fed from NumberOfRecordsPerAu.
-            tifileBinaryDocument.Add(new NumericField("RECORDSPERSECTOR", Field.Store.YES, true).SetIntValue(tifile.TiFileBinary.LogicalRecords.NumberOfRecordsPerAu));
-            tifileBinaryDocument.Add(new NumericField("LEVEL3RECORDS", Field.Store.YES, true).SetIntValue(tifile.TiFileBinary.LogicalRecords.NumberOfLevel3Records));
+            tifileBinaryDocument.Add(new Int32Field("RECORDSPERSECTOR", tifile.TiFileBinary.LogicalRecords.NumberOfRecordsPerAu, Field.Store.YES));
+            tifileBinaryDocument.Add(new Int32Field("LEVEL3RECORDS", tifile.TiFileBinary.LogicalRecords.NumberOfLevel3Records, Field.Store.YES));
             tifileBinaryDocument.Add(new Field("TIFILEBINARYHASH", tifile.TiFileBinary.TiFileBinaryHash, Field.Store.YES, Field.Index.NOT_ANALYZED_NO_NORMS));
             tifileBinaryDocument.Add(new Field("UNCHECKED", "1", Field.Store.YES, Field.Index.NOT_ANALYZED_NO_NORMS));
             return tifileBinaryDocument;

@@ -9,7 +9,7 @@ using Lucene.Net.Search;
 using ScintillaNET;
 using Web99.Index.QueryParser;
 using Web99.TI99.FileSystem.GetData;
-using Version = Lucene.Net.Util.Version;
+using Version = Lucene.Net.Util.LuceneVersion;
 using Web99.Index.Analyzer;
 
 namespace Web99.Index.Search {
@@ -55,7 +55,7 @@ namespace Web99.Index.Search {
 			textbox.ClearAll();
 
 			// BINARY must be stored as a binary field, or GetBinaryValue returns null.
-			var binaryFile = document.GetBinaryValue("BINARY");
+			var binaryFile = document.GetBinaryValue("BINARY").Bytes;
 			var basic = BasicDecode.ParseBasic(binaryFile);
 			textbox.AppendText(basic);
 		}
@@ -76,10 +76,10 @@ namespace Web99.Index.Search {
 			var parsedQuery = numericQueryParser.Parse(input);
 
 			// Sort	Results
-			var sort = new Sort(new SortField("DISKNAME", SortField.STRING), new SortField("DISKMEMBEROF", SortField.STRING), new SortField("FILENAME", SortField.STRING), new SortField("TYPE", SortField.STRING), new SortField("SECTORS", SortField.INT, true), new SortField("FILESIZE", SortField.INT, true));
+			var sort = new Sort(new SortField("DISKNAME", SortFieldType.STRING), new SortField("DISKMEMBEROF", SortFieldType.STRING), new SortField("FILENAME", SortFieldType.STRING), new SortField("TYPE", SortFieldType.STRING), new SortField("SECTORS", SortFieldType.INT32, true), new SortField("FILESIZE", SortFieldType.INT32, true));
 
 			// Search with a settable limit on results.
-			if (count == 0) { count = search.MaxDoc; }
+			if (count == 0) { count = search.IndexReader.MaxDoc; }
 			// Sorting by field replaces relevance order, so the results are grouped by disk, then
 			// file name, then type.
 			var searchresults = search.Search(parsedQuery, null, count, sort);
@@ -93,10 +93,10 @@ namespace Web99.Index.Search {
 		/// </summary>
 		public static ScoreDoc[] PerformQuery(IndexSearcher search, Query query, int count) {
 			// Sort Results
-			var sort = new Sort(new SortField("DISKNAME", SortField.STRING), new SortField("DISKMEMBEROF", SortField.STRING), new SortField("FILENAME", SortField.STRING), new SortField("TYPE", SortField.STRING), new SortField("SECTORS", SortField.INT, true), new SortField("FILESIZE", SortField.INT, true));
+			var sort = new Sort(new SortField("DISKNAME", SortFieldType.STRING), new SortField("DISKMEMBEROF", SortFieldType.STRING), new SortField("FILENAME", SortFieldType.STRING), new SortField("TYPE", SortFieldType.STRING), new SortField("SECTORS", SortFieldType.INT32, true), new SortField("FILESIZE", SortFieldType.INT32, true));
 
 			// Search with a settable limit on results
-			if (count == 0) { count = search.MaxDoc; }
+			if (count == 0) { count = search.IndexReader.MaxDoc; }
 			// The same sort order as PerformSearch, so both kinds of search list results the same
 			// way.
 			var searchresults = search.Search(query, null, count, sort);

@@ -1,6 +1,6 @@
 using System.IO;
 using Lucene.Net.Analysis;
-using Lucene.Net.Analysis.Tokenattributes;
+using Lucene.Net.Analysis.TokenAttributes;
 using Lucene.Net.Util;
 
 namespace Web99.Index.Tokenizer {
@@ -18,33 +18,27 @@ namespace Web99.Index.Tokenizer {
 		private readonly char[] _ioBuffer;
 		private int _offset;
 		private readonly IOffsetAttribute _offsetAtt;
-		private readonly ITermAttribute _termAtt;
+		private readonly ICharTermAttribute _termAtt;
 
 		protected TiCharTokenizer(TextReader input)
 			: base(input) {
 			_ioBuffer = new char[IoBufferSize];
 			_offsetAtt = AddAttribute<IOffsetAttribute>();
-			_termAtt = AddAttribute<ITermAttribute>();
-		}
-
-		protected TiCharTokenizer(AttributeSource source, TextReader input)
-			: base(source, input) {
-			_ioBuffer = new char[IoBufferSize];
-			_offsetAtt = AddAttribute<IOffsetAttribute>();
-			_termAtt = AddAttribute<ITermAttribute>();
+			_termAtt = AddAttribute<ICharTermAttribute>();
 		}
 
 		protected TiCharTokenizer(AttributeSource.AttributeFactory factory, TextReader input)
 			: base(factory, input) {
 			_ioBuffer = new char[IoBufferSize];
 			_offsetAtt = AddAttribute<IOffsetAttribute>();
-			_termAtt = AddAttribute<ITermAttribute>();
+			_termAtt = AddAttribute<ICharTermAttribute>();
 		}
 
 		/// <summary>
 		/// Sets the final offset of the stream.
 		/// </summary>
 		public override void End() {
+			base.End();
 			// The final offset is the total number of characters consumed, as reported after the
 			// last token.
 			int finalOffset = CorrectOffset(_offset);
@@ -59,13 +53,13 @@ namespace Web99.Index.Tokenizer {
 
 			int termLength = 0;
 			int num = _bufferIndex;
-			char[] termBuffer = _termAtt.TermBuffer();
+			char[] termBuffer = _termAtt.Buffer;
 			while (true) {
 				if (_bufferIndex >= _dataLen) {
 					// _offset accumulates the length of earlier buffers, so offsets stay absolute
 					// across refills.
 					_offset += _dataLen;
-					_dataLen = input.Read(_ioBuffer, 0, _ioBuffer.Length);
+					_dataLen = m_input.Read(_ioBuffer, 0, _ioBuffer.Length);
 					if (_dataLen <= 0) {
 						_dataLen = 0;
 						// At end of input a partly built token is still returned; the next call
@@ -87,7 +81,7 @@ namespace Web99.Index.Tokenizer {
 					} else if (termLength == termBuffer.Length) {
 						// Grows the term buffer by at least one character when it is full; Lucene
 						// may allocate more.
-						termBuffer = _termAtt.ResizeTermBuffer(1 + termLength);
+						termBuffer = _termAtt.ResizeBuffer(1 + termLength);
 					}
 
 					termBuffer[termLength++] = Normalize(ch);
@@ -101,7 +95,7 @@ namespace Web99.Index.Tokenizer {
 				}
 			}
 
-			_termAtt.SetTermLength(termLength);
+			_termAtt.Length = termLength;
 			_offsetAtt.SetOffset(CorrectOffset(num), CorrectOffset(num + termLength));
 			return true;
 		}
@@ -126,11 +120,10 @@ namespace Web99.Index.Tokenizer {
 		/// <summary>
 		/// Returns this Tokenizer to its initial state.
 		/// </summary>
-		/// <param name="localinput">The new input reader.</param>
-		public override void Reset(TextReader localinput) {
+		public override void Reset() {
 			// Buffer state must be cleared along with the reader, or the reused tokenizer would
 			// replay stale characters.
-			base.Reset(localinput);
+			base.Reset();
 			_bufferIndex = 0;
 			_offset = 0;
 			_dataLen = 0;

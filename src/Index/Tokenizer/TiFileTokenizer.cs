@@ -1,7 +1,7 @@
 using System.IO;
 using Lucene.Net.Analysis;
 using Lucene.Net.Util;
-using Version = Lucene.Net.Util.Version;
+using Version = Lucene.Net.Util.LuceneVersion;
 
 namespace Web99.Index.Tokenizer
 {
@@ -13,11 +13,6 @@ namespace Web99.Index.Tokenizer
     {
         public TiFileTokenizer(TextReader @in)
             : base(@in)
-        {
-        }
-
-        public TiFileTokenizer(AttributeSource source, TextReader @in)
-            : base(source, @in)
         {
         }
 

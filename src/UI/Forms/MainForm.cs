@@ -5,6 +5,7 @@ using Lucene.Net.Analysis;
 using Lucene.Net.Index;
 using Lucene.Net.Search;
 using Lucene.Net.Store;
+using Lucene.Net.Util;
 using Web99.Index.Analyzer;
 using Web99.Properties;
 using Web99.RS232;
@@ -37,10 +38,10 @@ namespace Web99.UI.Forms
             _session.SerialPort.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(SerialPort_DataReceived);
 
             // Init Lucene index writer
-            Writer = new IndexWriter(FSDirectory.Open(IndexStoreDirectory), new TiFileAnalyzer(), IndexWriter.MaxFieldLength.LIMITED);
+            Writer = new IndexWriter(FSDirectory.Open(IndexStoreDirectory), new IndexWriterConfig(LuceneVersion.LUCENE_48, new TiFileAnalyzer()));
             // The searcher comes from the writer's near-real-time reader, so it sees the writer's
             // state at this moment.
-            var reader = Writer.GetReader();
+            var reader = Writer.GetReader(true);
             _session.Search = new IndexSearcher(reader);
         }
 

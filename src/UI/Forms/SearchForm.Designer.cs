@@ -56,7 +56,7 @@ namespace Web99.UI.Forms
             this.TabBinary = new System.Windows.Forms.TabPage();
             this.GromDecodeTabTextWindow = new ScintillaNET.Scintilla();
             this.TabMetaData = new System.Windows.Forms.TabPage();
-            this.MetaDataTabTextWindow = new Web99.UI.Forms.LogWindow();
+            this.MetaDataTabTextWindow = new Web99.UI.LogWindow();
             this.TabRelations = new System.Windows.Forms.TabPage();
             this.RelationsTabTreeView = new System.Windows.Forms.TreeView();
             this.SearchFormTreeContextMenu.SuspendLayout();

@@ -51,7 +51,7 @@ namespace Web99.UI.Forms
             _queryDiskClone.Add(new BooleanClause(new TermQuery(new Term("DISKREFERENCE")), Occur.MUST));
 
             //is there content in the index to search?
-            if (_search.MaxDoc == 0)
+            if (_search.IndexReader.MaxDoc == 0)
             {
                 ContentTabTextWindow.AppendText(
                     "The index is empty. Please choose 'Setup Index' from Main Menu.\r\n");
@@ -111,27 +111,27 @@ namespace Web99.UI.Forms
             var queryDiskClone = new TermQuery(new Term("DOCUMENTTYPE", "DISKCLONE"));
             // Passing MaxDoc as the result count avoids any cap. Only TotalHits is used here,
             // which counts all matches anyway.
-            TopDocs topDocs = _search.Search(queryDiskClone, _search.MaxDoc);
+            TopDocs topDocs = _search.Search(queryDiskClone, _search.IndexReader.MaxDoc);
             ContentTabTextWindow.AppendText(String.Format("Index consists of {0} Ti Disks Clones.\r\n", topDocs.TotalHits));
 
             //retrieve DISK docs
             var queryDisk = new TermQuery(new Term("DOCUMENTTYPE", "DISK"));
-            topDocs = _search.Search(queryDisk, _search.MaxDoc);
+            topDocs = _search.Search(queryDisk, _search.IndexReader.MaxDoc);
             ContentTabTextWindow.AppendText(String.Format("Index consists of {0} Ti Disks.\r\n", topDocs.TotalHits));
 
             //retrieve DISKFILERECORD docs
             var queryDiskFileRecord = new TermQuery(new Term("DOCUMENTTYPE", "DISKFILERECORD"));
-            topDocs = _search.Search(queryDiskFileRecord, _search.MaxDoc);
+            topDocs = _search.Search(queryDiskFileRecord, _search.IndexReader.MaxDoc);
             ContentTabTextWindow.AppendText(String.Format("Index consists of {0} Ti File Records on Ti Disks.\r\n", topDocs.TotalHits));
 
             //retrieve TIFILE docs
             var queryTiFile = new TermQuery(new Term("DOCUMENTTYPE", "TIFILE"));
-            topDocs = _search.Search(queryTiFile, _search.MaxDoc);
+            topDocs = _search.Search(queryTiFile, _search.IndexReader.MaxDoc);
             ContentTabTextWindow.AppendText(String.Format("Index consists of {0} Ti Files based on Ti File Binaries.\r\n", topDocs.TotalHits));
 
             //retrieve TIFILEBINARY docs
             var queryTiFileBinary = new TermQuery(new Term("DOCUMENTTYPE", "TIFILEBINARY"));
-            topDocs = _search.Search(queryTiFileBinary, _search.MaxDoc);
+            topDocs = _search.Search(queryTiFileBinary, _search.IndexReader.MaxDoc);
             ContentTabTextWindow.AppendText(String.Format("Index consists of {0} Ti File Binaries.\r\n", topDocs.TotalHits));
 
             //OK, start up with the search results visible
@@ -160,7 +160,7 @@ namespace Web99.UI.Forms
                 CustomFilters.TypeFilter(SearchFilterTabFilterFileType.CheckedItems, bQuery);
 
             //work the numbers of the FileSize Filter, Result Number
-            var rangeFileSizeFilter = NumericRangeFilter.NewIntRange("SECTORS",
+            var rangeFileSizeFilter = NumericRangeFilter.NewInt32Range("SECTORS",
                                                                      int.Parse(SearchFilterTabFilterFileSizeLowerBound.Value.ToString(CultureInfo.InvariantCulture)),
                                                                      int.Parse(SearchFilterTabFilterFileSizeUpperBound.Value.ToString(CultureInfo.InvariantCulture)),
                                                                      true, true);
@@ -169,12 +169,12 @@ namespace Web99.UI.Forms
             // and type, then puts the largest sector count and file size first, since the last
             // argument true reverses the order.
             var sort = new Sort(
-                    new SortField("DISKNAME", SortField.STRING, false),
-                    new SortField("DISKMEMBEROF", SortField.STRING, false),
-                    new SortField("FILENAME", SortField.STRING, false),
-                    new SortField("TYPE", SortField.STRING, false),
-                    new SortField("SECTORS", SortField.INT, true),
-                    new SortField("FILESIZE", SortField.INT, true));
+                    new SortField("DISKNAME", SortFieldType.STRING, false),
+                    new SortField("DISKMEMBEROF", SortFieldType.STRING, false),
+                    new SortField("FILENAME", SortFieldType.STRING, false),
+                    new SortField("TYPE", SortFieldType.STRING, false),
+                    new SortField("SECTORS", SortFieldType.INT32, true),
+                    new SortField("FILESIZE", SortFieldType.INT32, true));
 
             // NumericUpDown.Value is a decimal. It is formatted with the invariant culture so
             // int.Parse does not fail on locale separators. The designer maximum of 9000000 fits
@@ -183,7 +183,7 @@ namespace Web99.UI.Forms
             var filterLimitNumber = int.Parse(SearchFilterTabFilterResultNumber.Value.ToString(CultureInfo.InvariantCulture));
             //reset back to size of index if 0 or empty
             if (filterLimitNumber == 0 | SearchFilterTabFilterResultNumber.Text == String.Empty)
-                filterLimitNumber = _search.MaxDoc;
+                filterLimitNumber = _search.IndexReader.MaxDoc;
 
             //search with native BooleanQuery, filters if they where constructed above
             var boTopDocs = _search.Search(bQuery, rangeFileSizeFilter, filterLimitNumber, sort);

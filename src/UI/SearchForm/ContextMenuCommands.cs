@@ -43,7 +43,7 @@ namespace Web99.UI.SearchForm
             records[6] = (byte)69; ////E
             records[7] = (byte)83; ////S
 
-            byte[] bytes = binary.GetBinaryValue("BINARY");
+            byte[] bytes = binary.GetBinaryValue("BINARY").Bytes;
             int iSectors = int.Parse(source.Get("SECTORS"));
             // Sector count stored big-endian in bytes 8 and 9: 300 sectors gives 1 and 44.
             int bigByte = iSectors / 256;
@@ -78,7 +78,7 @@ namespace Web99.UI.SearchForm
             records[24] = (byte)32;
             records[25] = (byte)32;
 
-            byte[] tifilename = source.GetBinaryValue("FILENAME-BYTEFORMAT");
+            byte[] tifilename = source.GetBinaryValue("FILENAME-BYTEFORMAT").Bytes;
             // The name bytes overwrite the padding from byte 16; more than 112 bytes would run
             // past the header and throw.
             for (int i = 0; i < tifilename.Length; i++)

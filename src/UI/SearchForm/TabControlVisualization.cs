@@ -95,7 +95,7 @@ namespace Web99.UI.SearchForm
                               document.Get("FILESIZE"),
                               document.Get("TIFILEHASH").ToLowerInvariant(),
                               document.Get("TIFILEBINARYREFERENCE").ToLowerInvariant(),
-                              string.Format("{0} ", BitConverter.ToString(document.GetBinaryValue("FILENAME-BYTEFORMAT"))).Replace("-", " ").ToLowerInvariant()
+                              string.Format("{0} ", BitConverter.ToString(document.GetBinaryValue("FILENAME-BYTEFORMAT").Bytes)).Replace("-", " ").ToLowerInvariant()
                               );
             metaDataTextBox.Text = text.ToString();
         }
@@ -117,7 +117,7 @@ namespace Web99.UI.SearchForm
             // objects must be set up by the caller.
             queryTiFile.Clauses[1] = new BooleanClause(new TermQuery(new Term("TIFILEBINARYREFERENCE", document.Get("TIFILEBINARYREFERENCE"))), Occur.MUST);
             // Asking for MaxDoc hits returns every match instead of a top-N subset.
-            ScoreDoc[] hitsTiFiles = global::Web99.Index.Search.Search.PerformQuery(search, queryTiFile, search.MaxDoc);
+            ScoreDoc[] hitsTiFiles = global::Web99.Index.Search.Search.PerformQuery(search, queryTiFile, search.IndexReader.MaxDoc);
             // BeginUpdate with EndUpdate below stops the tree repainting while the nodes are
             // rebuilt.
             relationsTreeView.BeginUpdate();
@@ -139,7 +139,7 @@ namespace Web99.UI.SearchForm
                 global::Web99.Index.Search.Search.TiFileSetTreeNodeImage(tiBinaryNode, docTiBinary);
 
                 queryDiskFileRecord.Clauses[1] = new BooleanClause(new TermQuery(new Term("TIFILEREFERENCE", docTiBinary.Get("TIFILEHASH"))), Occur.MUST);
-                ScoreDoc[] hitsDiskFileRecords = global::Web99.Index.Search.Search.PerformQuery(search, queryDiskFileRecord, search.MaxDoc);
+                ScoreDoc[] hitsDiskFileRecords = global::Web99.Index.Search.Search.PerformQuery(search, queryDiskFileRecord, search.IndexReader.MaxDoc);
 
                 foreach (ScoreDoc hitDiskFileRecords in hitsDiskFileRecords)
                 {
@@ -152,7 +152,7 @@ namespace Web99.UI.SearchForm
                     // Reusing queryDiskClone inside the loop is fine because each search runs
                     // before clause 1 is replaced again.
                     queryDiskClone.Clauses[1] = new BooleanClause(new TermQuery(new Term("DISKREFERENCE", docDiskFileRecord.Get("DISKMEMBEROF"))), Occur.MUST);
-                    ScoreDoc[] hitsDisks = global::Web99.Index.Search.Search.PerformQuery(search, queryDiskClone, search.MaxDoc);
+                    ScoreDoc[] hitsDisks = global::Web99.Index.Search.Search.PerformQuery(search, queryDiskClone, search.IndexReader.MaxDoc);
 
                     foreach (ScoreDoc hitDisks in hitsDisks)
                     {

@@ -5,7 +5,7 @@ using Web99.UI;
 using System.Linq;
 using Lucene.Net.Documents;
 using Field = Lucene.Net.Documents.Field;
-using Version = Lucene.Net.Util.Version;
+using Version = Lucene.Net.Util.LuceneVersion;
 
 // The index can contain duplicates Disk Images or TiFiles that are essentually the same bits but
 // have different characteristics such as filenames. It is desirable to have a clear repository of
@@ -36,11 +36,11 @@ namespace Web99.Index.Creation.FindDuplicates {
 			log.NoType("TI-99 content optimizing...");
 			// Optimize merges segments and drops the deleted copies left by UpdateDocument before
 			// the final commit.
-			writer.Optimize();
+			writer.ForceMerge(1);
 			writer.Commit();
 			// The old searcher no longer reflects the optimized index, so callers must use the
 			// returned one.
-			searcher = new IndexSearcher(writer.GetReader());
+			searcher = new IndexSearcher(writer.GetReader(true));
 			log.NoType("TI-99 content optimizing finished.\r\nYou can close this window now.");
 			return searcher;
 		}
@@ -52,7 +52,7 @@ namespace Web99.Index.Creation.FindDuplicates {
 			query.Add(new TermQuery(new Term("DOCUMENTTYPE", documenttype)), Occur.MUST);
 			query.Add(new TermQuery(new Term("UNCHECKED", "1")), Occur.MUST);
 			// MaxDoc as the limit returns every unchecked document of this type in one batch.
-			var result = searcher.Search(query, searcher.MaxDoc);
+			var result = searcher.Search(query, searcher.IndexReader.MaxDoc);
 			log.NoType("The index consists of " + result.TotalHits + " unchecked " + documenttype + " Documents.");			
 
 			foreach (var resultDoc in result.ScoreDocs) {
@@ -84,7 +84,7 @@ namespace Web99.Index.Creation.FindDuplicates {
 			// this ensures a commit does not happen if there are no new documents to be committed.
 			if (result.TotalHits > 0) {
 				writer.Commit();
-				searcher = new IndexSearcher(writer.GetReader());
+				searcher = new IndexSearcher(writer.GetReader(true));
 			}
 
 			return searcher;
@@ -98,7 +98,7 @@ namespace Web99.Index.Creation.FindDuplicates {
 				doc.RemoveField(fieldname);
 				// int.Parse throws on a non-numeric stored value; the field is stored and indexed
 				// as an int so that sorting and numeric ranges work.
-				doc.Add(new NumericField(fieldname, Field.Store.YES, true).SetIntValue(int.Parse(field.StringValue)));
+				doc.Add(new Int32Field(fieldname, int.Parse(field.GetStringValue()), Field.Store.YES));
 			}
 
 			return doc;

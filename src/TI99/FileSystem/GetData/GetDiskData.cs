@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using Web99.ByteOperations;
 using Web99.Diagnostics;
-using Web99.TI99.FileSystem.Entities.Definitions.Types;
+using static Web99.TI99.FileSystem.Entities.Definitions.Types;
 
 namespace Web99.TI99.FileSystem.GetData
 {

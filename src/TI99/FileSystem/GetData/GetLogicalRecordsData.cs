@@ -1,6 +1,6 @@
 using System.Collections;
 using Web99.ByteOperations;
-using Web99.TI99.FileSystem.Entities.Definitions.Types;
+using static Web99.TI99.FileSystem.Entities.Definitions.Types;
 
 namespace Web99.TI99.FileSystem.GetData
 {

@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Web99.TI99.FileSystem.Entities.Definitions;
-using Web99.TI99.FileSystem.Entities.Definitions.Types;
 
 namespace Web99.TI99.FileSystem.GetData
 {
+    using static Web99.TI99.FileSystem.Entities.Definitions.Types;
+
     /// <summary>
     /// Reads the cluster list of a file descriptor record and works out how many bytes each cluster
     /// holds, so the file data can be copied out of the disk image.

@@ -3,10 +3,11 @@ using System.Collections;
 using System.IO;
 using System.Linq;
 using Web99.TI99.FileSystem.Entities.Definitions;
-using Web99.TI99.FileSystem.Entities.Definitions.Types;
 
 namespace Web99.TI99.FileSystem.GetData
 {
+    using static Web99.TI99.FileSystem.Entities.Definitions.Types;
+
     /// <summary>
     /// Builds a file's bytes, its kind and its type text from the descriptor record's fields.
     /// </summary>
