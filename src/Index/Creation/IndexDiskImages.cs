@@ -42,8 +42,8 @@ namespace Web99.Index.Creation {
 				}
 
 				// PATH decides whether this image is new; a known path returns early, so its disk
-				// is not checked again.
-				var result = searcher.Search(new TermQuery(new Term("PATH", diskClone.DiskPath)), 1);
+				// is not checked again. The analyzer stores PATH upper-cased.
+				var result = searcher.Search(new TermQuery(new Term("PATH", diskClone.DiskPath.ToUpper())), 1);
 				if (result.TotalHits < 1) {
 					// DiskClone with File and Disk References via a Path and Hash.
 					AddDocument.AddDiskClone(diskClone, writer);

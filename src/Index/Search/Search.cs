@@ -57,7 +57,10 @@ namespace Web99.Index.Search {
 			// BINARY must be stored as a binary field, or GetBinaryValue returns null.
 			var binaryFile = document.GetBinaryValue("BINARY").Bytes;
 			var basic = BasicDecode.ParseBasic(binaryFile);
-			textbox.AppendText(basic);
+			// ParseBasic returns null for a binary whose header it cannot read; the tab stays empty.
+			if (basic != null) {
+				textbox.AppendText(basic);
+			}
 		}
 
 		/// <summary>

@@ -13,9 +13,8 @@ namespace Web99.TI99.FileSystem.GetData
         {
             int recordLength = binary[0];
 
-            // The count is capped at what the buffer holds after the length byte. It includes one
-            // byte beyond the stated length when that byte is available.
-            string records = Encoding.Default.GetString(binary, 1, Math.Min(recordLength + 1, binary.Length - 1));
+            // The count is capped at what the buffer holds after the length byte.
+            string records = Encoding.Default.GetString(binary, 1, Math.Min(recordLength, binary.Length - 1));
             return records;
         }
     }
