@@ -262,7 +262,7 @@ namespace Web99.RS232
 			{
 				// The search text goes straight into the query string, and at most 99 hits come
 				// back.
-				session.SearchResult = Search.PerformSearch("+documenttype:tifile type:tibasic type:tixbasic +filename:" + searchtext, session.Search, 99);
+				session.SearchResult = Search.PerformSearch("+documenttype:tifile +(type:tibasic type:tixbasic) +filename:" + searchtext, session.Search, 99);
 				
 				foreach (var hit in session.SearchResult)
 				{
