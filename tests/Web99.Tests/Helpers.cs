@@ -212,13 +212,14 @@ namespace Web99.Tests
     internal sealed class Cable : IDisposable
     {
         private readonly Process _socat;
+        private readonly string _tiEnd;
         public readonly string PcEnd;
         public readonly SerialPort Ti;
 
         public Cable(string pcEnd)
         {
             PcEnd = pcEnd;
-            var tiEnd = Path.Combine(Path.GetTempPath(), "ti99-" + Guid.NewGuid().ToString("N"));
+            var tiEnd = _tiEnd = Path.Combine(Path.GetTempPath(), "ti99-" + Guid.NewGuid().ToString("N"));
             var script = Path.Combine(RepositoryRoot(), "stubs", "serial", "cable.sh");
             _socat = Process.Start(new ProcessStartInfo("sh", string.Format("\"{0}\" {1} {2}", script, pcEnd, tiEnd)) { UseShellExecute = false });
             for (int i = 0; i < 100 && !(File.Exists(pcEnd) && File.Exists(tiEnd)); i++)
@@ -268,6 +269,9 @@ namespace Web99.Tests
             Ti.Close();
             _socat.Kill();
             _socat.WaitForExit();
+            // Killed, socat leaves its links behind.
+            File.Delete(PcEnd);
+            File.Delete(_tiEnd);
         }
     }
 }

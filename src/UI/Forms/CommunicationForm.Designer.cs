@@ -64,7 +64,6 @@ namespace Web99.UI.Forms
             | System.Windows.Forms.AnchorStyles.Right)));
             this.Log.Location = new System.Drawing.Point(12, 56);
             this.Log.Name = "Log";
-            this.Log.ReadOnly = true;
             this.Log.Size = new System.Drawing.Size(460, 293);
             this.Log.TabIndex = 2;
             this.Log.Text = "";
