@@ -142,10 +142,10 @@ namespace Web99.RS232
 			}
 
 			// out of bounds check
-			if (session.SectorInTransmit >= session.FileSectorsTotal)
+			if (session.SectorInTransmit > session.FileSectorsTotal || (input == 6 && session.SectorInTransmit == session.FileSectorsTotal))
 			{
-				// Once every sector has been passed, the next ACK or NAK resets the counter and
-				// sends nothing.
+				// Once every sector has been passed, the next ACK resets the counter and sends
+				// nothing; a NAK then still resends the last sector below.
 				session.SectorInTransmit = 0;
 				return session.SectorInTransmit; // reset every sector to 0
 			}

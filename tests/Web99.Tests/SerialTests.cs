@@ -64,6 +64,9 @@ namespace Web99.Tests
                     TiSends(cable, session, new byte[] { 6 });
                     Assert.Equal(WithCrc(program.Skip(256).ToArray()), cable.Receive(46));
                     Assert.Equal(2, session.SectorInTransmit);
+                    TiSends(cable, session, new byte[] { 21 });
+                    Assert.Equal(WithCrc(program.Skip(256).ToArray()), cable.Receive(46));
+                    Assert.Equal(2, session.SectorInTransmit);
 
                     TiSends(cable, session, new byte[] { 6 });
                     Thread.Sleep(200);
