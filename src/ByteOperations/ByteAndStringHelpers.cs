@@ -198,9 +198,8 @@ namespace Web99.ByteOperations {
 			Web99.Diagnostics.Assert.ArgumentNotNull(bytearray, "bytearray");
 			Web99.Diagnostics.Assert.ArgumentNotNull(position, "position");
 
-			// Only checks position against the length, so position equal to Length - 1 or Length
-			// still throws IndexOutOfRangeException on the second byte.
-			if (bytearray.Length < position) {
+			// Both bytes of the word must lie in the array.
+			if (bytearray.Length < position + 2) {
 				throw new ArgumentOutOfRangeException("position", "The system has tried to read beyond the end of a bytearray");
 			}
 			// Big-endian: the bytes 01 02 give 1 * 256 + 2 = 258.
@@ -220,7 +219,7 @@ namespace Web99.ByteOperations {
 			Web99.Diagnostics.Assert.ArgumentNotNull(bytearray, "bytearray");
 			Web99.Diagnostics.Assert.ArgumentNotNull(position, "position");
 
-			if (bytearray.Length < position) {
+			if (bytearray.Length < position + 2) {
 				throw new ArgumentOutOfRangeException("position", "The system has tried to read beyond the end of a bytearray");
 			}
 			// Little-endian: the bytes 01 02 give 2 * 256 + 1 = 513.

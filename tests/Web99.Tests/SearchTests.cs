@@ -116,6 +116,30 @@ namespace Web99.Tests
         }
 
         [Fact]
+        public void GromDecode_ListsEveryLineOfTheTableEachEndingAtItsZero()
+        {
+            // The GromDecode layout: table end and start words at offsets 19 and 21, addresses
+            // offset by >6000, the table from offset 32 with the highest line number first.
+            var lines = new[] { (201, new byte[] { 0x9C, 0xC7, 1, (byte)'C' }), (30, new byte[] { 0x86, 0xC9, 0, 0xC9 }), (20, new byte[] { 0x9C, 0xC7, 1, (byte)'B' }), (10, new byte[] { 0x9C, 0xC7, 1, (byte)'A' }) };
+            var image = new byte[48].ToList();
+            int address = 0x6000 + 48;
+            for (int i = 0; i < lines.Length; i++)
+            {
+                image[32 + 4 * i + 1] = (byte)lines[i].Item1;
+                image[32 + 4 * i + 2] = (byte)(address >> 8);
+                image[32 + 4 * i + 3] = (byte)address;
+                image.AddRange(lines[i].Item2.Concat(new byte[] { 0 }));
+                address += lines[i].Item2.Length + 1;
+            }
+            image[19] = 0x60;
+            image[20] = 32;
+            image[21] = 0x60;
+            image[22] = 47;
+
+            Assert.Equal("10 PRINT \"A\"\r\n20 PRINT \"B\"\r\n30 GOTO 201\r\n201 PRINT \"C\"", Web99.TI99.FileSystem.GetData.BasicDecode.ParseBasic(image.ToArray()));
+        }
+
+        [Fact]
         public void NumericQueryParser_MakesNumericRangesForNumberFieldsOnly()
         {
             var parser = new NumericQueryParser(Version.LUCENE_30, "", new TiFileAnalyzer());

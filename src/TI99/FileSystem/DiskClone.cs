@@ -22,10 +22,13 @@ namespace Web99.TI99.FileSystem
         {
             Assert.ArgumentNotNull(file, "file");
 
-            var filestream = file.OpenRead();
-            // The full path is the key for spotting an image that was indexed before.
-            DiskPath = file.FullName;
-            Disk = new Disk(filestream);
+            // Disk reads all it needs while it is built, so the stream is closed after it.
+            using (var filestream = file.OpenRead())
+            {
+                // The full path is the key for spotting an image that was indexed before.
+                DiskPath = file.FullName;
+                Disk = new Disk(filestream);
+            }
         }
 
         #endregion

@@ -137,8 +137,7 @@ namespace Web99.TI99.FileTypes
     }
 
     /// <summary>
-    /// Adds the one-letter subprograms to the plain list. The Type label set here matches the one
-    /// TiBasicMiniMemory uses.
+    /// Adds the one-letter subprograms to the plain list.
     /// </summary>
     public class TiBasicPersonalRecordKeeping : FileTypeBase
     {
@@ -150,7 +149,7 @@ namespace Web99.TI99.FileTypes
         public TiBasicPersonalRecordKeeping(string sourceCode)
         {
             SourceCode = sourceCode;
-            Type = "TiBasicMiniMemory";
+            Type = "TiBasicPersonalRecordKeeping";
         }
 
         public static string[] SubPrograms = new[]

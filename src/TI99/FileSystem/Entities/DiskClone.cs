@@ -15,11 +15,12 @@ namespace Web99.TI99.FileSystem.Entities
         {
             Assert.ArgumentNotNull(file, "file");
 
-            // The stream stays open after construction because Disk keeps reading from it.
-            var fileStream = file.OpenRead();
-
-            this.DiskPath = file.FullName; 
-            this.Disk = new Disk(fileStream);
+            // Disk reads all it needs while it is built, so the stream is closed after it.
+            using (var fileStream = file.OpenRead())
+            {
+                this.DiskPath = file.FullName; 
+                this.Disk = new Disk(fileStream);
+            }
         }
     }
 }

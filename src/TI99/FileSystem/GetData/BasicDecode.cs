@@ -23,7 +23,8 @@ namespace Web99.TI99.FileSystem.GetData {
             tiBasic = false;
             tiExtendedBasic = false;
 
-            if (binary.Length < 8) return null;
+            // The table addresses are read from offsets 19 to 22.
+            if (binary.Length < 23) return null;
 
 
             _lineNumberTableStartAddress = GetIntegerFromWord(GetLineNumberTableStart(binary));
@@ -40,7 +41,8 @@ namespace Web99.TI99.FileSystem.GetData {
             // is treated as unreadable and yields null rather than "not Basic".
             if (_lineNumberTableEndAddress >= _lineNumberTableStartAddress) return null;
 
-            if (_lineNumberTableStartAddress <= 0 || _lineNumberTableStartAddress > binary.Length) {
+            // The table is read up to and including the start offset, which must lie in the array.
+            if (_lineNumberTableStartAddress <= 0 || _lineNumberTableStartAddress >= binary.Length) {
                 return "not Basic";
             }
 
@@ -62,9 +64,8 @@ namespace Web99.TI99.FileSystem.GetData {
 
             // Entries are 4 bytes each (line number word, then pointer word) and are walked from
             // the high end downward. Starting at start-3 means the first entry is read at start-3
-            // and start-1. The loop stops once p is no longer above end+4, so entries near the low
-            // end of the table are not visited.
-            for (int p = _lineNumberTableStartAddress - 3; p > _lineNumberTableEndAddress + 4 ; p = p - 4) {
+            // and start-1; the last one is read at end and end+2.
+            for (int p = _lineNumberTableStartAddress - 3; p >= _lineNumberTableEndAddress; p = p - 4) {
 
                 linenumber = BasicDecode.GetIntegerFromWord(BasicDecode.GetWord(binary, p)); //Get the linenumber
                 endaddress = BasicDecode.GetIntegerFromWord(BasicDecode.GetWord(binary, p + 2)); // get the line end address
@@ -136,19 +137,19 @@ namespace Web99.TI99.FileSystem.GetData {
 
         public static string GetProgramLine(byte[] program, int start) {
             int length = 0;
-            int offset = 0;
-            // The line ends at the first 0 byte, except a 0 that directly follows 201 or sits one
-            // byte after it, or directly follows 199, because those bytes start a line reference
-            // or quoted string whose payload may itself contain 0. A line with no terminating 0
-            // runs past the array end and throws.
-            while (!(program[start + length] == 0) | (program[start + length - 1] == 201) |  (program[start + length - 2] == 201) | (program[start + length - 1] == 199)) {
-                offset += 1;
+            // The line ends at the first 0 byte outside a token's payload: a line reference (201)
+            // carries two bytes and a string (199, 200) a length byte and its text, any of which
+            // may be 0, so they are stepped over whole. A line with no terminating 0 runs past the
+            // array end and throws.
+            while (program[start + length] != 0) {
+                if (program[start + length] == 201) length += 2;
+                else if (program[start + length] == 199 | program[start + length] == 200) length += 1 + program[start + length + 1];
                 length += 1;
             } // looking for 00 at the end of line
 
-            byte[] onlyTheLine = new byte[offset];
+            byte[] onlyTheLine = new byte[length];
 
-            Buffer.BlockCopy(program, start, onlyTheLine, 0, offset);
+            Buffer.BlockCopy(program, start, onlyTheLine, 0, length);
             return ReplaceBasicTokens(onlyTheLine);
         }
 
@@ -327,20 +328,19 @@ namespace Web99.TI99.FileSystem.GetData {
 
         /// <summary>
         /// Code page 850 maps the text bytes to characters. In a quoted string (lead 199) each
-        /// embedded double quote is doubled, so the result reads as a BASIC string literal. Bytes
-        /// 200 and 0 are never emitted, so a 0 inside the text is dropped. The result always ends
-        /// in a space.
+        /// embedded double quote is doubled, so the result reads as a BASIC string literal. Only
+        /// the lead byte is a marker; a 0 is never emitted, as it is also the length byte of an
+        /// empty string, so a 0 inside the text is dropped. The result always ends in a space.
         /// </summary>
         private static string ReplaceMultiCharToken(byte[] token) {
             Encoding Target = Encoding.GetEncoding (850);
             string output = string.Empty;
-            bool quoted = false;
+            bool quoted = token[0] == 199;
 
-            foreach (byte b in token) {
+            for (int i = 1; i < token.Length; i++) {
+                byte b = token[i];
 
-                if (b == 199) {
-                    quoted = true;
-                } else if ((b != 200) & (b != 0)) {
+                if (b != 0) {
                     if ((b == 34) & quoted != false) {
                         output += "\"\"";
                     } else {
@@ -875,8 +875,8 @@ namespace Web99.TI99.FileSystem.GetData {
         }
 
         /// <summary>
-        /// Reads the word at offsets 21 and 22, so the array must be at least 23 bytes long even
-        /// though ParseBasic only checks for 8.
+        /// Reads the word at offsets 21 and 22, so the array must be at least 23 bytes long, as
+        /// ParseBasic checks.
         /// </summary>
         public static byte[] GetLineNumberTableStart(byte[] program) {
             return GetWord(program, 21);
@@ -910,12 +910,11 @@ namespace Web99.TI99.FileSystem.GetData {
 
         /// <summary>
         /// Marks the program as extended dialect when a CALL names a subprogram from the list.
-        /// commandSecondPart must match an entry exactly, so it only matches a string token without
-        /// its trailing space.
+        /// Trim removes the space the string token carries.
         /// </summary>
         public static void IdentifyBasicVersionFromSubProgram (string commandFirstPart, string commandSecondPart) {
             if (commandFirstPart.EndsWith ("CALL ")) {
-                if (Array.IndexOf<string> (_tiExtendedBasicSubPrograms, commandSecondPart) > -1) {
+                if (Array.IndexOf<string> (_tiExtendedBasicSubPrograms, commandSecondPart.Trim()) > -1) {
                     tiExtendedBasic = true;
                 }
             }

@@ -329,15 +329,14 @@ namespace Web99.TI99.FileSystem.GetData
             // Bytes are mapped through code page 850, one byte at a time.
             var encoding = Encoding.GetEncoding(850);
             var convertedToken = string.Empty;
-            var quoted = false;
+            // Only the first byte is the marker, 199 for a quoted string; the text after it is taken
+            // as it is, but for a 0, which is also the length byte of an empty string.
+            var quoted = token[0] == 199;
 
-            foreach (byte b in token)
+            for (var i = 1; i < token.Length; i++)
             {
-                if (b == 199)
-                {
-                    quoted = true;
-                }
-                else if (!(b == 200 | b == 0))
+                var b = token[i];
+                if (b != 0)
                 {
                     // A double quote inside a quoted string is doubled to escape it.
                     if ((b == 34) && quoted != false)

@@ -266,9 +266,9 @@ namespace Web99.TI99.FileSystem.GetData
             for (int i = 0; i < 255; i += 2)
             {
                 int j = (indexRecord[i] * 256) + indexRecord[i + 1];
-                // The list ends at the first zero entry or at a sector beyond the disk size. A
-                // full sector yields at most 128 entries.
-                if (j > diskSize | j == 0)
+                // The list ends at the first zero entry or at a sector beyond the last one of the
+                // disk. A full sector yields at most 128 entries.
+                if (j >= diskSize | j == 0)
                     break;
                 indexRecordList.Add(j);
             }

@@ -24,8 +24,8 @@ namespace Web99.TI99.FileSystem.GetData
         {
             var fileDescriptorRecordList = new List<FileDescriptorRecord>();
 
-            // Records whose file reports an error are skipped. A sector past the end of the stream
-            // stops the scan without error, dropping that record and all later ones.
+            // Records whose file reports an error are skipped, and so is a record whose sector lies
+            // past the end of the stream or that cannot be read; the scan goes on with the next.
             foreach (int i in indexRecord)
             {
                 try
@@ -39,7 +39,7 @@ namespace Web99.TI99.FileSystem.GetData
                 }
                 catch (ArgumentOutOfRangeException)
                 {
-                    break;
+                    continue;
                 }
             }
 

@@ -21,9 +21,9 @@ namespace Web99.TI99.FileSystem.GetData
             int filesize, int endOfFileOffset)
         {
             var result = new SortedDictionary<int, KeyValuePair<int, int>>();
-            // The record holds at most 75 three-byte entries, from byte 28 up to byte 252, which
-            // fits inside a 256-byte record.
-            for (int cluster = 0; cluster < 75; cluster++)
+            // The record holds at most 76 three-byte entries, from byte 28 up to byte 255, the end
+            // of the 256-byte record.
+            for (int cluster = 0; cluster < 76; cluster++)
             {
                 int allocationUnit = GetFirstAllocationUnitFromCluster(filedescriptorrecord, cluster);
                 int offset = GetOffsetFromCluster(filedescriptorrecord, cluster);
