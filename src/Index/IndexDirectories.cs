@@ -22,8 +22,8 @@ namespace Web99.Index {
 
             if (!directory) {
                 log.Warn("Document directory '" + appendDir.FullName + "' does not exist or is not readable, please check the path");
-                // A missing path ends the whole process, not just the scan.
-                Environment.Exit(1);
+                // A missing path ends the scan, and the caller keeps its searcher.
+                return searcher;
             }
 
             try {
@@ -79,8 +79,10 @@ namespace Web99.Index {
 
             // This runs even after an access error on subfolders, so files in the folder itself
             // are still indexed. Only .dsk and .tidisk files of one of the four listed byte sizes
-            // are taken; any other size is ignored.
-            foreach (var file in directory.GetFiles())
+            // are taken; any other size is ignored. A folder whose files cannot be listed is
+            // logged here, so the parent goes on with its other subfolders.
+            try {
+                foreach (var file in directory.GetFiles())
                     if ((file.Extension.ToLowerInvariant() == ".dsk" | file.Extension.ToLowerInvariant() == ".tidisk") && 
                         (file.Length == 92160L |
                          file.Length == 184320L |
@@ -89,6 +91,9 @@ namespace Web99.Index {
                         
                         IndexDiskImages.IndexDisk(log, file, writer, searcher);
                     }
+            }catch (UnauthorizedAccessException uax) {
+                log.Warn(uax.Message);
+            }
         }
     }
 }

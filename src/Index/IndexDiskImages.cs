@@ -36,8 +36,9 @@ namespace Web99.Index
                 }
                 else
                 {
-                    // Check if we already have this file in our index
-                    var hits = searcher.Search(new TermQuery(new Term("PATH", diskClone.DiskPath)), 1);
+                    // Check if we already have this file in our index; the analyzer stores PATH
+                    // upper-cased.
+                    var hits = searcher.Search(new TermQuery(new Term("PATH", diskClone.DiskPath.ToUpper())), 1);
                     if (hits.TotalHits < 1)
                     {
                         AddDocument.AddDiskClone(diskClone, writer);

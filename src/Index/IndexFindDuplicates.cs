@@ -74,6 +74,7 @@ namespace Web99.Index
                 doc = ChangeFieldToNumericField(doc, "SECTORSFREE");
                 doc = ChangeFieldToNumericField(doc, "SECTORSUSED");
                 doc = ChangeFieldToNumericField(doc, "FILESIZE");
+                doc = ChangeFieldToNumericField(doc, "SECTORS");
                 doc = ChangeFieldToNumericField(doc, "BYTES");
 
                 // UpdateDocument deletes every document holding this hash term and adds one back,

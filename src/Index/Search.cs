@@ -33,8 +33,8 @@ namespace Web99.Index
             textbox.AppendText(String.Format("Results Found: {0}\r\n\r\n", result.Length));
 
             // A result list exactly at the limit cannot tell apart exactly count hits from a
-            // truncated list.
-            if (result.Length == count)
+            // truncated list. A count of 0 means no limit.
+            if (count != 0 && result.Length == count)
             {
                 textbox.AppendText(
                     String.Format(

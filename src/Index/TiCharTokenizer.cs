@@ -9,7 +9,7 @@ namespace Web99.Index
     ///     An abstract base class for simple, character-oriented tokenizers.
     ///     Slightly modified Version of Lucene.Net.Analysis.CharTokenizer
     /// </summary>
-    public abstract class TiCharTokenizer : Tokenizer
+    public abstract class TiCharTokenizer : Lucene.Net.Analysis.Tokenizer
     {
         private int _bufferIndex;
         private int _dataLen;

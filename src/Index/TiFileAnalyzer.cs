@@ -8,14 +8,14 @@ namespace Web99.Index
     /// <summary>
     ///    This Analyzer tokenizes everything with the TiFileTokenizer
     /// </summary>
-    public class TiFileAnalyzer : Analyzer
+    public class TiFileAnalyzer : Lucene.Net.Analysis.Analyzer
     {
     /// <summary>
     /// One tokenizer is kept per analyzer instance and reset with each new reader.
     /// </summary>
     public override TokenStream ReusableTokenStream(string fieldName, TextReader reader)
     {
-      var tokenizer = (Tokenizer)PreviousTokenStream;
+      var tokenizer = (Lucene.Net.Analysis.Tokenizer)PreviousTokenStream;
       if (tokenizer == null)
       {
         tokenizer = new TiFileTokenizer(reader);

@@ -66,6 +66,11 @@ namespace Web99.Tests
 
                 Assert.Equal(3, Index.Count(searcher, "DOCUMENTTYPE", "DISKCLONE"));
                 Assert.Equal(3, Index.Count(searcher, "DOCUMENTTYPE", "DISK"));
+
+                // A root folder that is gone by now is reported, and the program goes on.
+                var log = new LogWindow();
+                Assert.Same(searcher, IndexDirectories.IndexRootDirectory(log, new DirectoryInfo(Path.Combine(workspace.Folder.FullName, "gone")), index.Writer, searcher));
+                Assert.Contains("does not exist", log.Text);
             }
         }
 

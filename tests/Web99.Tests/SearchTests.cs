@@ -161,7 +161,8 @@ namespace Web99.Tests
             Query Clause(string input) => CustomFilters.FileNameFilter(input, new BooleanQuery()).Clauses[0].Query;
 
             Assert.Equal("HEL", ((PrefixQuery)Clause("hel*")).Prefix.Text());
-            Assert.Equal("HEL?", ((PrefixQuery)Clause("hel?")).Prefix.Text());
+            Assert.Equal("HEL?", ((WildcardQuery)Clause("hel?")).Term.Text());
+            Assert.Equal("H?L*", ((WildcardQuery)Clause("h?l*")).Term.Text());
             Assert.Equal("H?L*O", ((WildcardQuery)Clause("h?l*o")).Term.Text());
             Assert.Equal("HELLO", ((TermQuery)Clause("hello")).Term.Text());
         }

@@ -24,8 +24,8 @@ namespace Web99.Index.Creation
             if (pathExists == false)
             {
                 log.Warn("Document directory '" + appendDir.FullName + "' does not exist or is not readable, please check the path");
-                // A missing path ends the whole process, not just this scan.
-                System.Environment.Exit(1);
+                // A missing path ends this scan, and the caller keeps its searcher.
+                return searcher;
             }
             try
             {

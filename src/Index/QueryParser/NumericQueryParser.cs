@@ -18,9 +18,13 @@ namespace Web99.Index.QueryParser {
 			// Names are compared in upper case, so lower-case field names in the query are matched
 			// too.
 			if (field.ToUpper() == "FILESIZE" || field.ToUpper() == "BYTES" || field.ToUpper()=="DISKSIZE" || field.ToUpper()=="SECTORSFREE" || field.ToUpper()=="SECTORSUSED") {
-				// The bounds must parse as ints; a wildcard or text bound such as "*" throws
-				// FormatException.
-				return NumericRangeQuery.NewInt32Range(field, int.Parse(query.LowerTerm.Utf8ToString()), int.Parse(query.UpperTerm.Utf8ToString()), query.IncludesLower, query.IncludesUpper);
+				// The bounds must parse as ints. An open bound ("*") comes as null and leaves that end
+				// of the range open; a text bound is a parse error.
+				try {
+					return NumericRangeQuery.NewInt32Range(field, part1 == null ? (int?)null : int.Parse(part1), part2 == null ? (int?)null : int.Parse(part2), query.IncludesLower, query.IncludesUpper);
+				} catch (System.FormatException) {
+					throw new Lucene.Net.QueryParsers.Classic.ParseException("The range of " + field + " takes numbers: [" + part1 + " TO " + part2 + "]");
+				}
 			}
 			else
 				return query;

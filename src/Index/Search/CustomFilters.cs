@@ -15,9 +15,9 @@ namespace Web99.Index.Search {
 		/// <param name="query">The boolean query parser.</param>
 		/// <returns>A boolean query.</returns>
 		public static BooleanQuery FileNameFilter(string input, BooleanQuery query) {
-			// A trailing "*" or "?" becomes a prefix query. Only "*" is trimmed, so a trailing "?"
-			// stays in the prefix and is matched literally.
-			if (input.EndsWith("*") | input.EndsWith("?")) {
+			// A trailing "*" with no other wildcard becomes a prefix query; any other "*" or "?"
+			// makes a wildcard query.
+			if (input.EndsWith("*") && input.TrimEnd('*').IndexOfAny(new[] { '*', '?' }) < 0) {
 				query.Add(new BooleanClause(new PrefixQuery(new Term("FILENAME", input.TrimEnd('*').ToUpperInvariant())), Occur.MUST));
 			} else if (input.Contains("*") | input.Contains("?")) {
 				query.Add(new BooleanClause(new WildcardQuery(new Term("FILENAME", input.ToUpperInvariant())), Occur.MUST));

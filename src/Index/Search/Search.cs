@@ -29,8 +29,8 @@ namespace Web99.Index.Search {
 			textbox.AppendText("Searching for: " + searchtext + "\r\n");
 			textbox.AppendText("Results Found: " + result.Length + "\r\n\r\n");
 
-			// Output result if set amount reached.
-			if (result.Length == count) {
+			// Output result if set amount reached; a count of 0 means no limit.
+			if (count != 0 && result.Length == count) {
 				textbox.AppendText("\r\nYou have reached the set limit of '" + count + "' results. You can increase the number of results" + "\r\n" + "by changing the control on the top-right from '" + count + "' to a higher value.");
 			}
 
