@@ -15,7 +15,7 @@ namespace Web99.RS232
         private byte[] _serialOutput;
 
         public bool EncodingStatus;
-        public string EncodedCommand;
+        public string EncodedCommand = string.Empty;
 
         protected void OnPropertyChanged(PropertyChangedEventArgs e)
         {

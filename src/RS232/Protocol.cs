@@ -158,10 +158,9 @@ namespace Web99.RS232
 				session.SectorInTransmit++;
 			}
 
-			// Ack of Nak command
-			if (input == 6 || input == 21) // inputnummer 6 is ACK and 21 is NAK
+			// Ack of Nak command; a NAK before any sector was sent has nothing to resend.
+			if (input == 6 || (input == 21 && session.SectorInTransmit > 0)) // inputnummer 6 is ACK and 21 is NAK
 			{
-				// A NAK while the counter is still 0 passes sector -1.
 				TransmitSector(session.SerialPort, session.TiProgram, session.SectorInTransmit - 1);
 			}
 

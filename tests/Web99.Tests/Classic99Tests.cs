@@ -3,7 +3,9 @@ using System.Linq;
 using System.Text;
 using Lucene.Net.Index;
 using Lucene.Net.Search;
+using Web99.Index.Creation;
 using Web99.Properties;
+using Web99.UI;
 using Web99.UI.SearchForm;
 using Xunit;
 
@@ -37,6 +39,17 @@ namespace Web99.Tests
                 Assert.All(written.Skip(26).Take(128 - 26), b => Assert.Equal(0, b));
                 Assert.Equal(binary.GetBinaryValue("BINARY").Bytes, written.Skip(128));
                 Assert.StartsWith("FIXED 1 0", Encoding.ASCII.GetString(written, 128, 80));
+
+                // A file of 300 records: the count takes both header bytes, low byte first.
+                var image = TestDisks.Disk("DISKL", 4);
+                image[5 * 256 + 18] = 300 % 256;
+                image[5 * 256 + 19] = 300 / 256;
+                var folder = workspace.Folder.CreateSubdirectory("large");
+                File.WriteAllBytes(Path.Combine(folder.FullName, "l.dsk"), image);
+                var index = Index.Open();
+                searcher = IndexDirectories.IndexRootDirectory(new LogWindow(), folder, index.Writer, index.Searcher);
+                ContextMenuCommands.CopyFileToPath(searcher.Doc(searcher.Search(query, 1).ScoreDocs[0].Doc).Get("TIFILEHASH"), searcher);
+                Assert.Equal(new byte[] { 300 % 256, 300 / 256 }, File.ReadAllBytes(Path.Combine(classic99.FullName, "TABLE")).Skip(14).Take(2));
             }
         }
 

@@ -33,6 +33,7 @@ namespace Web99.Tests
             using (var workspace = new Workspace())
             using (var form = new Web99.UI.Forms.SearchForm(new Web99Session { Search = Index.Built(workspace).Searcher }))
             {
+                Assert.Equal(ScintillaNET.Lexer.BlitzBasic, Private.Get<ScintillaNET.Scintilla>(form, "ContentTabTextWindow").Lexer);
                 var counts = Private.Get<ScintillaNET.Scintilla>(form, "ContentTabTextWindow").Text;
                 Assert.Contains("Index consists of 3 Ti Disks Clones.", counts);
                 Assert.Contains("Index consists of 2 Ti Disks.", counts);

@@ -57,6 +57,8 @@ namespace Web99.Tests
 
                     TiSends(cable, session, new byte[] { 22 });
                     Assert.Equal(WithCrc(new byte[] { 1, 44 }), cable.Receive(4));
+                    TiSends(cable, session, new byte[] { 21 });
+                    Assert.Equal(0, session.SectorInTransmit);
                     TiSends(cable, session, new byte[] { 6 });
                     Assert.Equal(WithCrc(program.Take(256).ToArray()), cable.Receive(258));
                     TiSends(cable, session, new byte[] { 21 });

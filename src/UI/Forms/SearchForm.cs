@@ -62,7 +62,7 @@ namespace Web99.UI.Forms
             }
 
             //text window content type
-            ContentTabTextWindow.Lexer = ScintillaNET.Lexer.Json;
+            ContentTabTextWindow.Lexer = ScintillaNET.Lexer.BlitzBasic;
 
             //text window formatting
             ContentTabTextWindow.StyleResetDefault();

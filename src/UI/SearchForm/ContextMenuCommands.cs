@@ -30,7 +30,7 @@ namespace Web99.UI.SearchForm
             Document source = global::Web99.Index.Search.Search.GetDocumentByTermMatch(search, "TIFILEHASH", tiFileId);
             Document binary = global::Web99.Index.Search.Search.GetDocumentByTermMatch(search, "TIFILEBINARYHASH", source.Get("TIFILEBINARYREFERENCE"));
 
-            // The header is 128 bytes, and unset bytes stay zero, including byte 15.
+            // The header is 128 bytes, and unset bytes stay zero.
             byte[] records = new byte[128];
 
             // Byte 0 is a length, 7, for the seven-character tag that follows.
@@ -63,8 +63,10 @@ namespace Web99.UI.SearchForm
             ////RECORD LENGTH
             records[13] = GetRecordLength(source.Get("TYPE"));
 
-            ////NUMBER of RECORDS
-            records[14] = (byte)int.Parse(binary.Get("LEVEL3RECORDS"));
+            ////NUMBER of RECORDS, low byte first as in the file descriptor record
+            int level3Records = int.Parse(binary.Get("LEVEL3RECORDS"));
+            records[14] = (byte)(level3Records % 256);
+            records[15] = (byte)(level3Records / 256);
 
             ////UNUSED
             records[16] = (byte)32;
