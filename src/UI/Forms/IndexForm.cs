@@ -47,17 +47,15 @@ namespace Web99.UI.Forms
 
         private void SelectDiskRootFolderButton_Click(object sender, System.EventArgs e)
         {
-            using (FolderBrowserDialog browser = new FolderBrowserDialog())
+            FolderBrowserDialog browser = new FolderBrowserDialog();
+            browser.ShowNewFolderButton = true;
+            // Throws if selectedScanFolder was null, because FullName is read directly.
+            browser.SelectedPath = this.SelectedScanFolder.FullName;
+            if (browser.ShowDialog() == DialogResult.OK && browser.SelectedPath.Length > 0)
             {
-                browser.ShowNewFolderButton = true;
-                // Throws if selectedScanFolder was null, because FullName is read directly.
-                browser.SelectedPath = this.SelectedScanFolder.FullName;
-                if (browser.ShowDialog() == DialogResult.OK && browser.SelectedPath.Length > 0)
-                {
-                    this.SelectedScanFolder = new DirectoryInfo(browser.SelectedPath);
-                    this.Log.Info(string.Format("You have set the Directory '{0}' as Root Folder for your Index.", this.SelectedScanFolder));
-                    this.StartIndexingButton.Enabled = true;
-                }
+                this.SelectedScanFolder = new DirectoryInfo(browser.SelectedPath);
+                this.Log.Info(string.Format("You have set the Directory '{0}' as Root Folder for your Index.", this.SelectedScanFolder));
+                this.StartIndexingButton.Enabled = true;
             }
         }
 
