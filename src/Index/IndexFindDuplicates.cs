@@ -19,12 +19,12 @@ namespace Web99.Index
         /// </summary>
         internal static IndexSearcher EliminateDuplicates(LogWindow log, IndexWriter writer, IndexSearcher searcher)
         {
-            searcher = ElminiateDuplicateEntries(log, writer, searcher, "DISK", "DISKHASH");
-            searcher = ElminiateDuplicateEntries(log, writer, searcher, "DISKFILERECORD", "DISKFILERECORDHASH");
-            searcher = ElminiateDuplicateEntries(log, writer, searcher, "TIFILE", "TIFILEHASH");
+            searcher = EliminateDuplicateEntries(log, writer, searcher, "DISK", "DISKHASH");
+            searcher = EliminateDuplicateEntries(log, writer, searcher, "DISKFILERECORD", "DISKFILERECORDHASH");
+            searcher = EliminateDuplicateEntries(log, writer, searcher, "TIFILE", "TIFILEHASH");
             // The returned searcher is dropped because a fresh one is built after the optimize
             // below.
-            ElminiateDuplicateEntries(log, writer, searcher, "TIFILEBINARY", "TIFILEBINARYHASH");
+            EliminateDuplicateEntries(log, writer, searcher, "TIFILEBINARY", "TIFILEBINARYHASH");
 
             log.NoType("TI-99 content optimizing...");
             // Optimize merges segments, which can renumber documents, so any searcher opened
@@ -46,7 +46,7 @@ namespace Web99.Index
         /// Finds every document of the given type still flagged UNCHECKED and rewrites it with
         /// numeric fields and without the flag, keyed on the hash field.
         /// </summary>
-        private static IndexSearcher ElminiateDuplicateEntries(LogWindow log, IndexWriter writer,
+        private static IndexSearcher EliminateDuplicateEntries(LogWindow log, IndexWriter writer,
             IndexSearcher searcher, string documenttype, string uniquefieldname)
         {
             log.NoType(string.Format("Starting to search for unchecked {0}", documenttype));

@@ -184,10 +184,10 @@ namespace Web99.RS232
 			// convert and transmit number
 			var numberBytes = new byte[2] { sectors, bytes };
 			var numberBytesCrc = Crc.ComputeChecksumBytes(numberBytes);
-			var nn = new byte[4];
-			System.Buffer.BlockCopy(numberBytes, 0, nn, 0, 2);
-			System.Buffer.BlockCopy(numberBytesCrc, 0, nn, 2, 2);
-			TransmitBytes(session.SerialPort, nn);
+			var header = new byte[4];
+			System.Buffer.BlockCopy(numberBytes, 0, header, 0, 2);
+			System.Buffer.BlockCopy(numberBytesCrc, 0, header, 2, 2);
+			TransmitBytes(session.SerialPort, header);
 		}
 
 		// Transmit a sector from the selected file, add 2 CRC bytes at the end
@@ -271,12 +271,12 @@ namespace Web99.RS232
 					var sectors = doc.Get("SECTORS").ConvertToInternal();
 					// Each record is one length byte followed by the filename, sectors and type.
 					// The length counts only the payload, so a payload over 255 bytes wraps.
-					var hashArry = new byte[filename.Length + sectors.Length + type.Length + 1];
-					System.Buffer.BlockCopy(new byte[] { (byte)(filename.Length + sectors.Length + type.Length) }, 0, hashArry, 0, 1);
-					System.Buffer.BlockCopy(filename, 0, hashArry, 1, filename.Length);
-					System.Buffer.BlockCopy(sectors, 0, hashArry, 1 + filename.Length, sectors.Length);
-					System.Buffer.BlockCopy(type, 0, hashArry, 1 + filename.Length + sectors.Length, type.Length);
-					Protocol.TransmitBytes(session.SerialPort, hashArry);
+					var record = new byte[filename.Length + sectors.Length + type.Length + 1];
+					System.Buffer.BlockCopy(new byte[] { (byte)(filename.Length + sectors.Length + type.Length) }, 0, record, 0, 1);
+					System.Buffer.BlockCopy(filename, 0, record, 1, filename.Length);
+					System.Buffer.BlockCopy(sectors, 0, record, 1 + filename.Length, sectors.Length);
+					System.Buffer.BlockCopy(type, 0, record, 1 + filename.Length + sectors.Length, type.Length);
+					Protocol.TransmitBytes(session.SerialPort, record);
 					// Gives the TI 800 ms to handle each record before the next one is sent.
 					Thread.Sleep(800);
 				}

@@ -19,7 +19,7 @@ namespace Web99.Index.Search {
 		/// <summary>
 		/// Perform a search on an index and render output.
 		/// </summary>
-		public static ScoreDoc[] GenerateQuery1(string searchtext, IndexSearcher search, int count, Scintilla textbox) {
+		public static ScoreDoc[] GenerateQuery(string searchtext, IndexSearcher search, int count, Scintilla textbox) {
 
 			// Query
 			var result = PerformSearch(searchtext, search, count);

@@ -33,10 +33,10 @@ namespace Web99.TI99.FileSystem
             // Sized 26 bytes plus the disk hash. With a 16-byte file hash, bytes 16-25 stay zero
             // and the disk hash is copied from offset 16, so it overwrites them or ends 10 bytes
             // early.
-            var arayBytes = new byte[16 + 10 + diskBytes.Length];
-            System.Buffer.BlockCopy(tiFileBytes, 0, arayBytes, 0, tiFileBytes.Length);
-            System.Buffer.BlockCopy(diskBytes, 0, arayBytes, tiFileBytes.Length, diskBytes.Length);
-            return BitConverter.ToString(md5.ComputeHash(arayBytes)).Replace("-", String.Empty);
+            var fileAndDiskHashBytes = new byte[16 + 10 + diskBytes.Length];
+            System.Buffer.BlockCopy(tiFileBytes, 0, fileAndDiskHashBytes, 0, tiFileBytes.Length);
+            System.Buffer.BlockCopy(diskBytes, 0, fileAndDiskHashBytes, tiFileBytes.Length, diskBytes.Length);
+            return BitConverter.ToString(md5.ComputeHash(fileAndDiskHashBytes)).Replace("-", String.Empty);
         }
 
         public static string GetTiFileHash(string tiFileBinaryHash, byte[] fileNameByteArray)
@@ -46,11 +46,11 @@ namespace Web99.TI99.FileSystem
 
             // 16 hash bytes plus 10 filename bytes. A filename longer than 10 bytes throws, and a
             // shorter one leaves zero padding.
-            var arrayCombineStringBinaryHashAndFilenameLengtArray = new byte[26];
-            System.Buffer.BlockCopy(tiFileHashByteArray, 0, arrayCombineStringBinaryHashAndFilenameLengtArray, 0, 16);
-            System.Buffer.BlockCopy(fileNameByteArray, 0, arrayCombineStringBinaryHashAndFilenameLengtArray, 16, fileNameByteArray.Length);
+            var binaryHashAndFileNameBytes = new byte[26];
+            System.Buffer.BlockCopy(tiFileHashByteArray, 0, binaryHashAndFileNameBytes, 0, 16);
+            System.Buffer.BlockCopy(fileNameByteArray, 0, binaryHashAndFileNameBytes, 16, fileNameByteArray.Length);
 
-            return BitConverter.ToString(md5.ComputeHash(arrayCombineStringBinaryHashAndFilenameLengtArray)).Replace("-", String.Empty);
+            return BitConverter.ToString(md5.ComputeHash(binaryHashAndFileNameBytes)).Replace("-", String.Empty);
         }
 
         /// <summary>

@@ -19,8 +19,8 @@ namespace Web99.UI.Forms
             this.SetupIndexButton = new System.Windows.Forms.Button();
             this.SetupCommunicationButton = new System.Windows.Forms.Button();
             this.SearchButton = new System.Windows.Forms.Button();
-            this.label1 = new System.Windows.Forms.Label();
-            this.label2 = new System.Windows.Forms.Label();
+            this.CopyrightLabel = new System.Windows.Forms.Label();
+            this.VersionLabel = new System.Windows.Forms.Label();
             this.SettingsButton = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
@@ -63,26 +63,26 @@ namespace Web99.UI.Forms
             this.SearchButton.UseVisualStyleBackColor = false;
             this.SearchButton.Click += new System.EventHandler(this.SearchButton_Click);
             // 
-            // label1
+            // CopyrightLabel
             // 
-            this.label1.AutoSize = true;
-            this.label1.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.label1.ForeColor = System.Drawing.Color.Black;
-            this.label1.Location = new System.Drawing.Point(169, 395);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(151, 16);
-            this.label1.TabIndex = 4;
-            this.label1.Text = "© 2015 Robin Example";
+            this.CopyrightLabel.AutoSize = true;
+            this.CopyrightLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.CopyrightLabel.ForeColor = System.Drawing.Color.Black;
+            this.CopyrightLabel.Location = new System.Drawing.Point(169, 395);
+            this.CopyrightLabel.Name = "CopyrightLabel";
+            this.CopyrightLabel.Size = new System.Drawing.Size(151, 16);
+            this.CopyrightLabel.TabIndex = 4;
+            this.CopyrightLabel.Text = "© 2015 Robin Example";
             // 
-            // label2
+            // VersionLabel
             // 
-            this.label2.AutoSize = true;
-            this.label2.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.label2.Location = new System.Drawing.Point(23, 395);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(115, 16);
-            this.label2.TabIndex = 5;
-            this.label2.Text = "Version 0.5 Beta 4";
+            this.VersionLabel.AutoSize = true;
+            this.VersionLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.VersionLabel.Location = new System.Drawing.Point(23, 395);
+            this.VersionLabel.Name = "VersionLabel";
+            this.VersionLabel.Size = new System.Drawing.Size(115, 16);
+            this.VersionLabel.TabIndex = 5;
+            this.VersionLabel.Text = "Version 0.5 Beta 4";
             // 
             // SettingsButton
             // 
@@ -104,8 +104,8 @@ namespace Web99.UI.Forms
             this.BackColor = System.Drawing.Color.FromArgb(192, 192, 255);
             this.ClientSize = new System.Drawing.Size(344, 420);
             this.Controls.Add(this.SettingsButton);
-            this.Controls.Add(this.label2);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.VersionLabel);
+            this.Controls.Add(this.CopyrightLabel);
             this.Controls.Add(this.SearchButton);
             this.Controls.Add(this.SetupCommunicationButton);
             this.Controls.Add(this.SetupIndexButton);
@@ -119,8 +119,8 @@ namespace Web99.UI.Forms
         private System.Windows.Forms.Button SetupIndexButton;
         private System.Windows.Forms.Button SetupCommunicationButton;
         private System.Windows.Forms.Button SearchButton;
-        private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label CopyrightLabel;
+        private System.Windows.Forms.Label VersionLabel;
         private System.Windows.Forms.Button SettingsButton;
     }
 }

@@ -188,7 +188,7 @@ namespace Web99.UI.Forms
             this.SearchFormTabs.SelectedIndex = 0;
             this.SearchFormTabs.Size = new System.Drawing.Size(565, 534);
             this.SearchFormTabs.TabIndex = 11;
-            this.SearchFormTabs.Selecting += new System.Windows.Forms.TabControlCancelEventHandler(this.tabControl1_Selecting);
+            this.SearchFormTabs.Selecting += new System.Windows.Forms.TabControlCancelEventHandler(this.SearchFormTabs_Selecting);
             // 
             // TabSearchFilter
             // 

@@ -220,7 +220,7 @@ namespace Web99.UI.Forms
                    _queryDiskFileRecord, _queryDiskClone);
         }
 
-        private void tabControl1_Selecting(object sender, TabControlCancelEventArgs e)
+        private void SearchFormTabs_Selecting(object sender, TabControlCancelEventArgs e)
         {
             // Selecting fires before the switch, so SelectedTab is still the old page and
             // e.TabPage is the one about to be shown.

@@ -29,32 +29,32 @@ namespace Web99.UI.Forms
         /// </summary>
         private void InitializeComponent()
         {
-            this.SelectDiskRootFolderButton = new System.Windows.Forms.Button();
+            this.SetClassic99FolderButton = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
-            // SelectDiskRootFolderButton
+            // SetClassic99FolderButton
             // 
-            this.SelectDiskRootFolderButton.BackColor = System.Drawing.SystemColors.ButtonFace;
-            this.SelectDiskRootFolderButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.SelectDiskRootFolderButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.SelectDiskRootFolderButton.Location = new System.Drawing.Point(12, 12);
-            this.SelectDiskRootFolderButton.Name = "SelectDiskRootFolderButton";
-            this.SelectDiskRootFolderButton.Size = new System.Drawing.Size(255, 42);
-            this.SelectDiskRootFolderButton.TabIndex = 10;
-            this.SelectDiskRootFolderButton.Text = "Set Classic99 Folder";
-            this.SelectDiskRootFolderButton.UseVisualStyleBackColor = false;
-            this.SelectDiskRootFolderButton.Click += new System.EventHandler(this.SelectDiskRootFolderButton_Click);
+            this.SetClassic99FolderButton.BackColor = System.Drawing.SystemColors.ButtonFace;
+            this.SetClassic99FolderButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.SetClassic99FolderButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.SetClassic99FolderButton.Location = new System.Drawing.Point(12, 12);
+            this.SetClassic99FolderButton.Name = "SetClassic99FolderButton";
+            this.SetClassic99FolderButton.Size = new System.Drawing.Size(255, 42);
+            this.SetClassic99FolderButton.TabIndex = 10;
+            this.SetClassic99FolderButton.Text = "Set Classic99 Folder";
+            this.SetClassic99FolderButton.UseVisualStyleBackColor = false;
+            this.SetClassic99FolderButton.Click += new System.EventHandler(this.SetClassic99FolderButton_Click);
             // 
             // SettingsForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(279, 273);
-            this.Controls.Add(this.SelectDiskRootFolderButton);
+            this.Controls.Add(this.SetClassic99FolderButton);
             this.Name = "SettingsForm";
             this.Text = "Settings";
             this.ResumeLayout(false);
         }
-        private Button SelectDiskRootFolderButton;
+        private Button SetClassic99FolderButton;
     }
 }

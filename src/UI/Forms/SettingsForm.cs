@@ -11,7 +11,7 @@ namespace Web99.UI.Forms
         {
             this.InitializeComponent();
         }
-        private void SelectDiskRootFolderButton_Click(object sender, System.EventArgs e)
+        private void SetClassic99FolderButton_Click(object sender, System.EventArgs e)
         {
             using (FolderBrowserDialog browser = new FolderBrowserDialog())
             {

@@ -140,26 +140,26 @@ namespace Web99.UI.SearchForm
         /// </summary>
         public static byte GetRecordLength(string type)
         {
-            int iRecordLenght = 0;
+            int iRecordLength = 0;
             if (type == "PROGRAM" ||
                 type == "BASIC" ||
                 type == "UNKNOWN" ||
                 type == "TIBASIC" ||
                 type == "TIXBASIC")
             {
-                iRecordLenght = 0;
+                iRecordLength = 0;
             }
             else
             {
                 // A type shorter than eight characters throws here instead of falling back to 0.
                 string recordLength = type.Substring(8);
-                if (!int.TryParse(recordLength, out iRecordLenght))
+                if (!int.TryParse(recordLength, out iRecordLength))
                 {
-                    iRecordLenght = 0;
+                    iRecordLength = 0;
                 }
             }
             // Values above 255 wrap when cast to byte.
-            return (byte)iRecordLenght;
+            return (byte)iRecordLength;
         }
 
         /// <summary>

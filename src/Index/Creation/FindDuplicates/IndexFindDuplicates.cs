@@ -26,12 +26,12 @@ namespace Web99.Index.Creation.FindDuplicates {
 		/// </summary>
 		internal static IndexSearcher EliminateDuplicates(LogWindow log, IndexWriter writer, IndexSearcher searcher) {
 			// the order of these statements is also the order in which the values are displayed.
-			searcher = ElminiateDuplicateEntries(log, writer, searcher, "DISK", "DISKHASH");
+			searcher = EliminateDuplicateEntries(log, writer, searcher, "DISK", "DISKHASH");
 			// The passes run one document type at a time, and each uses its own hash field as the
 			// update key.
-			searcher = ElminiateDuplicateEntries(log, writer, searcher, "DISKFILERECORD", "DISKFILERECORDHASH");
-			searcher = ElminiateDuplicateEntries(log, writer, searcher, "TIFILE", "TIFILEHASH");
-			searcher = ElminiateDuplicateEntries(log, writer, searcher, "TIFILEBINARY", "TIFILEBINARYHASH");
+			searcher = EliminateDuplicateEntries(log, writer, searcher, "DISKFILERECORD", "DISKFILERECORDHASH");
+			searcher = EliminateDuplicateEntries(log, writer, searcher, "TIFILE", "TIFILEHASH");
+			searcher = EliminateDuplicateEntries(log, writer, searcher, "TIFILEBINARY", "TIFILEBINARYHASH");
 
 			log.NoType("TI-99 content optimizing...");
 			// Optimize merges segments and drops the deleted copies left by UpdateDocument before
@@ -45,7 +45,7 @@ namespace Web99.Index.Creation.FindDuplicates {
 			return searcher;
 		}
 
-		private static IndexSearcher ElminiateDuplicateEntries(LogWindow log, IndexWriter writer, IndexSearcher searcher, string documenttype, string uniquefieldname) {
+		private static IndexSearcher EliminateDuplicateEntries(LogWindow log, IndexWriter writer, IndexSearcher searcher, string documenttype, string uniquefieldname) {
 
 			log.NoType("Starting to search for unchecked " + documenttype);
 			var query = new BooleanQuery();

@@ -100,13 +100,13 @@ namespace Web99.TI99.FileSystem.GetData
         /// </summary>
         public static int GetOffsetFromCluster(byte[] filedescriptorrecord, int cluster)
         {
-            int cluserOffet = CalculateOffset(filedescriptorrecord, cluster);
-            int previusClusterOffset = -1;
+            int clusterOffset = CalculateOffset(filedescriptorrecord, cluster);
+            int previousClusterOffset = -1;
             if (cluster != 0)
             {
-                previusClusterOffset = CalculateOffset(filedescriptorrecord, cluster - 1);
+                previousClusterOffset = CalculateOffset(filedescriptorrecord, cluster - 1);
             }
-            int result = cluserOffet - previusClusterOffset - 1;
+            int result = clusterOffset - previousClusterOffset - 1;
             return result;
         }
 

@@ -196,8 +196,8 @@ namespace Web99.TI99.FileSystem.GetData
                 return 0;
             }
             int clusters = logicalRecords.NumberOfLevel3Records/logicalRecords.NumberOfRecordsPerAu;
-            int clusterMulpiciation = clusters*logicalRecords.NumberOfRecordsPerAu;
-            int remainder = logicalRecords.NumberOfLevel3Records - clusterMulpiciation;
+            int clusterMultiplication = clusters*logicalRecords.NumberOfRecordsPerAu;
+            int remainder = logicalRecords.NumberOfLevel3Records - clusterMultiplication;
             // A remainder from whole-number division lies from 0 up to one less than the divisor,
             // so these two early returns cannot fire with positive counts.
             if (remainder < 0)
