@@ -33,7 +33,7 @@ namespace Web99.Index.Creation
                 timer.Stop();
                 log.NoType(string.Format("Elapsed={0}", timer.Elapsed));
                 log.NoType("Lucene Index Optimizing...");
-                // Optimize runs before Commit, so the committed index is the merged one.
+                // ForceMerge runs before Commit, so the committed index is the merged one.
                 writer.ForceMerge(1);
                 log.NoType("Lucene Index Commit...");
                 writer.Commit();
@@ -92,11 +92,10 @@ namespace Web99.Index.Creation
                 var files = directory.GetFiles();
                 foreach (var file in files)
                 {
-                    // Extensions compare case-insensitively. The leading zeros are decimal, not
-                    // octal, in C#: sizes are 92160, 184320, 368640 and 409600 bytes, which are
-                    // 360, 720, 1440 and 1600 sectors of 256 bytes.
+                    // Extensions compare case-insensitively. The sizes are 360, 720, 1440 and 1600
+                    // sectors of 256 bytes.
                     if ((file.Extension.ToLowerInvariant() == ".dsk" || (file.Extension.ToLowerInvariant() == ".tidisk")) 
-                        && (file.Length == 092160 || file.Length == 0184320 || file.Length == 0368640 || file.Length == 0409600))
+                        && (file.Length == 92160 || file.Length == 184320 || file.Length == 368640 || file.Length == 409600))
                     {
                         // Hit only clearcut Disk Images with dsk or tidisk extension and one of the standard file sizes!
                         IndexDiskImages.IndexDisk(log, file, writer, searcher);

@@ -41,7 +41,7 @@ namespace Web99.Index.Documents
             diskDocument.Add(new Field("DISKHASH", disk.DiskHash, Field.Store.YES, Field.Index.NOT_ANALYZED_NO_NORMS));
             diskDocument.Add(new Field("DISKNAME", disk.DiskName, Field.Store.YES, Field.Index.ANALYZED_NO_NORMS));
             diskDocument.Add(new StoredField("DISKNAME-BYTEFORMAT", disk.DiskNameByteArray));
-            // Numeric fields are indexed (third argument true) so range queries on sizes and
+            // Int32Field indexes the number as well as storing it, so range queries on sizes and
             // sector counts work.
             diskDocument.Add(new Int32Field("DISKSIZE", disk.DiskSize, Field.Store.YES));
             diskDocument.Add(new Int32Field("SECTORSFREE", disk.SectorsFree, Field.Store.YES));

@@ -34,7 +34,7 @@ namespace Web99.Index.Creation.FindDuplicates {
 			searcher = EliminateDuplicateEntries(log, writer, searcher, "TIFILEBINARY", "TIFILEBINARYHASH");
 
 			log.NoType("TI-99 content optimizing...");
-			// Optimize merges segments and drops the deleted copies left by UpdateDocument before
+			// ForceMerge merges segments and drops the deleted copies left by UpdateDocument before
 			// the final commit.
 			writer.ForceMerge(1);
 			writer.Commit();
