@@ -12,9 +12,6 @@ using Web99.TI99.RS232;
 
 namespace Web99.RS232
 {
-	#region Usings
-	#endregion
-
 	public static class Protocol
 	{
 		#region Fields
@@ -193,7 +190,7 @@ namespace Web99.RS232
 		// Transmit a sector from the selected file, add 2 CRC bytes at the end
 		private static void TransmitSector(PcSerialPort port, byte[] file, int sector)
 		{
-			var array = Protocol.GetFileSector(file, sector);
+			var array = GetFileSector(file, sector);
 			var crc = Crc.ComputeChecksumBytes(array);
 			var arrayAndCrc = new byte[array.Length + 2];
 			System.Buffer.BlockCopy(array, 0, arrayAndCrc, 0, array.Length);
@@ -216,7 +213,7 @@ namespace Web99.RS232
 		public static void TransmitString(PcSerialPort port, string str)
 		{
 			var bytes = System.Text.ASCIIEncoding.ASCII.GetBytes(str + '\r');
-			Protocol.TransmitBytes(port, bytes);
+			TransmitBytes(port, bytes);
 		}
 
 		public static byte[] GetFileSector(byte[] file, int sector)
@@ -276,12 +273,12 @@ namespace Web99.RS232
 					System.Buffer.BlockCopy(filename, 0, record, 1, filename.Length);
 					System.Buffer.BlockCopy(sectors, 0, record, 1 + filename.Length, sectors.Length);
 					System.Buffer.BlockCopy(type, 0, record, 1 + filename.Length + sectors.Length, type.Length);
-					Protocol.TransmitBytes(session.SerialPort, record);
+					TransmitBytes(session.SerialPort, record);
 					// Gives the TI 800 ms to handle each record before the next one is sent.
 					Thread.Sleep(800);
 				}
 				// Closes the result list.
-				Protocol.TransmitBytes(session.SerialPort, new byte[] {3, 0, 0, 0});
+				TransmitBytes(session.SerialPort, new byte[] {3, 0, 0, 0});
 			}
 			return session;
 		}

@@ -16,13 +16,10 @@ namespace Web99.TI99.FileSystem
             // Rewinds so the hash always covers the whole image, whatever was read before.
             fileStream.Position = 0;
 
-            string hash;
             var md5 = MD5.Create();
             var md5Hash = md5.ComputeHash(fileStream);
             // Gives 32 upper-case hex characters with no dashes.
-            hash = BitConverter.ToString(md5Hash).Replace("-", String.Empty);
-
-            return hash;
+            return BitConverter.ToString(md5Hash).Replace("-", String.Empty);
         }
 
         public static string GetDiskFileRecordHash(string tiFileHash, string diskHash)

@@ -3,7 +3,7 @@ namespace Web99.UI.Forms
     using System;
     using System.IO;
     using System.Windows.Forms;
-    using global::Web99.Index.Creation;
+    using Web99.Index.Creation;
     using Lucene.Net.Index;
     using Lucene.Net.Search;
     using Web99.Index.Creation.FindDuplicates;

@@ -199,7 +199,7 @@ namespace Web99.UI.Forms
             // been replaced by MaxDoc. For example, limit 5000 with 12000 hits shows "Limited to
             // 5000.", while limit 0 shows "All Visible.".
             if (filterLimitNumber == 0 | SearchFilterTabFilterResultNumber.Text==String.Empty | filterLimitNumber >= boTopDocs.TotalHits)
-                SearchFormTreeStatusText.Text += String.Format(" All Visible.");
+                SearchFormTreeStatusText.Text += " All Visible.";
             else
                 SearchFormTreeStatusText.Text += String.Format(" Limited to {0}.", filterLimitNumber);
             

@@ -4,7 +4,7 @@ namespace Web99.UI.SearchForm
     using System.Collections;
     using System.IO;
     using ByteOperations;
-    using global::Web99.Index.Search;
+    using Index.Search;
     using Lucene.Net.Documents;
     using Lucene.Net.Search;
 
@@ -27,21 +27,21 @@ namespace Web99.UI.SearchForm
             }
 
             // Both lookups assume a match; a missing document makes the later Get calls throw.
-            Document source = global::Web99.Index.Search.Search.GetDocumentByTermMatch(search, "TIFILEHASH", tiFileId);
-            Document binary = global::Web99.Index.Search.Search.GetDocumentByTermMatch(search, "TIFILEBINARYHASH", source.Get("TIFILEBINARYREFERENCE"));
+            Document source = Search.GetDocumentByTermMatch(search, "TIFILEHASH", tiFileId);
+            Document binary = Search.GetDocumentByTermMatch(search, "TIFILEBINARYHASH", source.Get("TIFILEBINARYREFERENCE"));
 
             // The header is 128 bytes, and unset bytes stay zero.
             byte[] records = new byte[128];
 
             // Byte 0 is a length, 7, for the seven-character tag that follows.
             records[0] = 7;
-            records[1] = (byte)84; ////T
-            records[2] = (byte)73; ////I
-            records[3] = (byte)70; ////F
-            records[4] = (byte)73; ////I
-            records[5] = (byte)76; ////L
-            records[6] = (byte)69; ////E
-            records[7] = (byte)83; ////S
+            records[1] = 84; ////T
+            records[2] = 73; ////I
+            records[3] = 70; ////F
+            records[4] = 73; ////I
+            records[5] = 76; ////L
+            records[6] = 69; ////E
+            records[7] = 83; ////S
 
             byte[] bytes = binary.GetBinaryValue("BINARY").Bytes;
             int iSectors = int.Parse(source.Get("SECTORS"));
@@ -69,16 +69,16 @@ namespace Web99.UI.SearchForm
             records[15] = (byte)(level3Records / 256);
 
             ////UNUSED
-            records[16] = (byte)32;
-            records[17] = (byte)32;
-            records[18] = (byte)32;
-            records[19] = (byte)32;
-            records[20] = (byte)32;
-            records[21] = (byte)32;
-            records[22] = (byte)32;
-            records[23] = (byte)32;
-            records[24] = (byte)32;
-            records[25] = (byte)32;
+            records[16] = 32;
+            records[17] = 32;
+            records[18] = 32;
+            records[19] = 32;
+            records[20] = 32;
+            records[21] = 32;
+            records[22] = 32;
+            records[23] = 32;
+            records[24] = 32;
+            records[25] = 32;
 
             byte[] tifilename = source.GetBinaryValue("FILENAME-BYTEFORMAT").Bytes;
             // The name bytes overwrite the padding from byte 16; more than 112 bytes would run

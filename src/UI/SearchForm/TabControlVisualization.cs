@@ -57,16 +57,16 @@ namespace Web99.UI.SearchForm
             // cleared.
             if (fileTextBox.Name == "ContentTabTextWindow")
             {
-                Document tifile = global::Web99.Index.Search.Search.GetDocumentByTermMatch(search, "TIFILEHASH", selectedNode.Name);
-                global::Web99.Index.Search.Search.OutputSource(tifile, fileTextBox);
+                Document tifile = Search.GetDocumentByTermMatch(search, "TIFILEHASH", selectedNode.Name);
+                Search.OutputSource(tifile, fileTextBox);
             }
             else if (fileTextBox.Name == "GromDecodeTabTextWindow")
             {
-                Document image = global::Web99.Index.Search.Search.GetDocumentByTermMatch(search, "TIFILEHASH", selectedNode.Name);
+                Document image = Search.GetDocumentByTermMatch(search, "TIFILEHASH", selectedNode.Name);
                 // The binary content lives in its own document, found through the file's binary
                 // reference.
-                Document tiBinaryDocument = global::Web99.Index.Search.Search.GetDocumentByTermMatch(search, "TIFILEBINARYHASH", image.Get("TIFILEBINARYREFERENCE"));
-                global::Web99.Index.Search.Search.OutputBinary(tiBinaryDocument, fileTextBox);
+                Document tiBinaryDocument = Search.GetDocumentByTermMatch(search, "TIFILEBINARYHASH", image.Get("TIFILEBINARYREFERENCE"));
+                Search.OutputBinary(tiBinaryDocument, fileTextBox);
             }
             else
             {
@@ -81,7 +81,7 @@ namespace Web99.UI.SearchForm
                 return;
             }
 
-            Document document = global::Web99.Index.Search.Search.GetDocumentByTermMatch(search, "TIFILEHASH", selectedNode.Name);
+            Document document = Search.GetDocumentByTermMatch(search, "TIFILEHASH", selectedNode.Name);
             // Cleared first, so the builder starts from empty text and the metadata replaces the
             // old view.
             metaDataTextBox.Clear();
@@ -112,18 +112,18 @@ namespace Web99.UI.SearchForm
                 return;
             }
 
-            Document document = global::Web99.Index.Search.Search.GetDocumentByTermMatch(search, "TIFILEHASH", selectedNode.Name);
+            Document document = Search.GetDocumentByTermMatch(search, "TIFILEHASH", selectedNode.Name);
             // Clause 1 of each shared query is replaced in place, so clause 0 and the query
             // objects must be set up by the caller.
             queryTiFile.Clauses[1] = new BooleanClause(new TermQuery(new Term("TIFILEBINARYREFERENCE", document.Get("TIFILEBINARYREFERENCE"))), Occur.MUST);
             // Asking for MaxDoc hits returns every match instead of a top-N subset.
-            ScoreDoc[] hitsTiFiles = global::Web99.Index.Search.Search.PerformQuery(search, queryTiFile, search.IndexReader.MaxDoc);
+            ScoreDoc[] hitsTiFiles = Search.PerformQuery(search, queryTiFile, search.IndexReader.MaxDoc);
             // BeginUpdate with EndUpdate below stops the tree repainting while the nodes are
             // rebuilt.
             relationsTreeView.BeginUpdate();
             relationsTreeView.Nodes.Clear();
             TreeNode rootNode = new TreeNode();
-            global::Web99.Index.Search.Search.TiFileSetTreeNodeImage(rootNode, document);
+            Search.TiFileSetTreeNodeImage(rootNode, document);
             // This text is overwritten straight away by the type and sector text below.
             rootNode.Text = document.Get("TIFILEBINARYREFERENCE").ToLowerInvariant();
             rootNode.Text = string.Format("{1}, {0} Sectors", document.Get("SECTORS"), document.Get("TYPE"));
@@ -136,23 +136,23 @@ namespace Web99.UI.SearchForm
                 TreeNode tiBinaryNode = new TreeNode();
                 tiBinaryNode.Name = docTiBinary.Get("TIFILEHASH");
                 tiBinaryNode.Text = string.Format("{0,-10}", Helper.FilterTiNameCharacters(docTiBinary.Get("FILENAME")));
-                global::Web99.Index.Search.Search.TiFileSetTreeNodeImage(tiBinaryNode, docTiBinary);
+                Search.TiFileSetTreeNodeImage(tiBinaryNode, docTiBinary);
 
                 queryDiskFileRecord.Clauses[1] = new BooleanClause(new TermQuery(new Term("TIFILEREFERENCE", docTiBinary.Get("TIFILEHASH"))), Occur.MUST);
-                ScoreDoc[] hitsDiskFileRecords = global::Web99.Index.Search.Search.PerformQuery(search, queryDiskFileRecord, search.IndexReader.MaxDoc);
+                ScoreDoc[] hitsDiskFileRecords = Search.PerformQuery(search, queryDiskFileRecord, search.IndexReader.MaxDoc);
 
                 foreach (ScoreDoc hitDiskFileRecords in hitsDiskFileRecords)
                 {
                     Document docDiskFileRecord = search.Doc(hitDiskFileRecords.Doc);
                     TreeNode diskFileRecordNode = new TreeNode();
-                    global::Web99.Index.Search.Search.DiskSetTreeNodeImage(diskFileRecordNode, docDiskFileRecord);
+                    Search.DiskSetTreeNodeImage(diskFileRecordNode, docDiskFileRecord);
                     diskFileRecordNode.Name = docDiskFileRecord.Get("DISKMEMBEROF");
                     diskFileRecordNode.Text = string.Format("{0,-10}", Helper.FilterTiNameCharacters(docDiskFileRecord.Get("DISKNAME")));
 
                     // Reusing queryDiskClone inside the loop is fine because each search runs
                     // before clause 1 is replaced again.
                     queryDiskClone.Clauses[1] = new BooleanClause(new TermQuery(new Term("DISKREFERENCE", docDiskFileRecord.Get("DISKMEMBEROF"))), Occur.MUST);
-                    ScoreDoc[] hitsDisks = global::Web99.Index.Search.Search.PerformQuery(search, queryDiskClone, search.IndexReader.MaxDoc);
+                    ScoreDoc[] hitsDisks = Search.PerformQuery(search, queryDiskClone, search.IndexReader.MaxDoc);
 
                     foreach (ScoreDoc hitDisks in hitsDisks)
                     {

@@ -6,10 +6,6 @@ using Web99.Diagnostics;
 
 namespace Web99.TI99.FileSystem.Entities
 {
-    using Web99.TI99.FileSystem.Entities.Definitions;
-    using Web99.TI99.FileSystem.GetData;
-    using Web99.Diagnostics;
-
     public class TiFile
     {
         public string FileName;

@@ -9,11 +9,6 @@ using Web99.TI99.FileSystem.Exceptions;
 
 namespace Web99.TI99.FileSystem.Entities
 {
-    using Web99.TI99.FileSystem.Entities.Definitions;
-    using Web99.TI99.FileSystem.GetData;
-    using Web99.TI99.FileTypes;
-    using Web99.Diagnostics;
-
     /// <summary>
     /// FileError is set by each check that fails and is never cleared, so later steps are skipped
     /// once one check has failed.
@@ -37,11 +32,9 @@ namespace Web99.TI99.FileSystem.Entities
             Assert.ArgumentNotNull(fileDescriptorRecord, "fileDescriptorRecord");
             Assert.ArgumentNotNull(fileStatusFlags, "fileStatusFlags");
 
-            var inputBitStatusFlags = fileStatusFlags; // to shorten up the code
-
-            this.FileType = GetTiFileBinaryData.GetFileType(inputBitStatusFlags);
-            this.DataType = GetTiFileBinaryData.GetDataType(inputBitStatusFlags);
-            this.LogicalRecords = new LogicalRecords(fileDescriptorRecord, inputBitStatusFlags);
+            this.FileType = GetTiFileBinaryData.GetFileType(fileStatusFlags);
+            this.DataType = GetTiFileBinaryData.GetDataType(fileStatusFlags);
+            this.LogicalRecords = new LogicalRecords(fileDescriptorRecord, fileStatusFlags);
 
             // A program file with a nonzero record length is marked as an error.
             if (this.FileType == Types.FileTypes.ProgramFile && this.LogicalRecords.RecordLength != 0)
@@ -77,9 +70,7 @@ namespace Web99.TI99.FileSystem.Entities
             {
                 if (this.FileType == Types.FileTypes.ProgramFile)
                 {				
-                    var tibasic = new FileTypeBase();
-                    // The FileTypeBase created above is replaced straight away.
-                    tibasic = IdentifySmartFileType.GetFileType(this.Binary);
+                    var tibasic = IdentifySmartFileType.GetFileType(this.Binary);
 
                     if (tibasic != null)
                     {

@@ -16,7 +16,7 @@ namespace Web99.TI99.FileSystem.Entities
 
         public TiFileBinaryCluster(FileStream fileStream, int clusterStartAddress, int clusterLength)
         {
-            this.Binary = global::Web99.TI99.FileSystem.GetData.GetTiFileBinaryClusterData.GetClusterBinaryFromFileStream(fileStream, clusterStartAddress, clusterLength);
+            this.Binary = GetTiFileBinaryClusterData.GetClusterBinaryFromFileStream(fileStream, clusterStartAddress, clusterLength);
         }
     }
 }

@@ -901,10 +901,7 @@ namespace Web99.TI99.FileSystem.GetData {
         /// (4660).
         /// </summary>
         public static int GetIntegerFromWord(byte[] input) {
-            int byte1, byte2;
-            int.TryParse(input[0].ToString(), out byte1);
-            int.TryParse(input[1].ToString(), out byte2);
-            return byte2 + 256 * byte1;
+            return input[1] + 256 * input[0];
         }
 
 

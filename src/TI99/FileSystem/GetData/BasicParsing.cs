@@ -987,16 +987,11 @@ namespace Web99.TI99.FileSystem.GetData
         }
 
         /// <summary>
-        /// Reads a big-endian 16-bit value. Byte.ToString always parses, so TryParse only copies
-        /// the byte value.
+        /// Reads a big-endian 16-bit value.
         /// </summary>
         public static int GetIntegerFromWord(byte[] input)
         {
-            int output;
-            int.TryParse(input[0].ToString(), out output);
-            int second;
-            int.TryParse(input[1].ToString(), out second);
-            return output * 256 + second;
+            return input[0] * 256 + input[1];
         }
 
         /// <summary>

@@ -14,8 +14,7 @@ namespace Web99.TI99.FileSystem.GetData
             int recordLength = binary[0];
 
             // The count is capped at what the buffer holds after the length byte.
-            string records = Encoding.Default.GetString(binary, 1, Math.Min(recordLength, binary.Length - 1));
-            return records;
+            return Encoding.Default.GetString(binary, 1, Math.Min(recordLength, binary.Length - 1));
         }
     }
 }

@@ -164,9 +164,7 @@ namespace Web99.TI99.FileSystem.GetData
         /// <returns>Density: S = Single, D = Double, Q = Quad</returns>
         public static DensityType GetDensity(byte[] volumeInformationBlock)
         {
-            var output = (DensityType)volumeInformationBlock[19];
-
-            return output;
+            return (DensityType)volumeInformationBlock[19];
         }
 
         /// <summary>

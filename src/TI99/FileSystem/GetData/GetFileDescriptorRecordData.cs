@@ -50,12 +50,10 @@ namespace Web99.TI99.FileSystem.GetData
         {
             // Only a start beyond the stream length is rejected. A start exactly at the end passes
             // this check.
-            if (((record * 256)) > filestream.Length)
+            if (record * 256 > filestream.Length)
                 throw new ArgumentOutOfRangeException("record");
 
-            byte[] binary = filestream.ReadMultipleByte((record * 256), 256);
-
-            return binary;
+            return filestream.ReadMultipleByte(record * 256, 256);
         }
 
         /// <summary>

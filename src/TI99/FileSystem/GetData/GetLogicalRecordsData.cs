@@ -24,7 +24,7 @@ namespace Web99.TI99.FileSystem.GetData
         /// <param name="fileDescriptorRecord">The file descriptor record.</param>
         public static int GetLogicalRecordsNumber(byte[] fileDescriptorRecord)
         {
-            return (fileDescriptorRecord[13]);
+            return fileDescriptorRecord[13];
         }
 
         /// <summary>
@@ -63,8 +63,7 @@ namespace Web99.TI99.FileSystem.GetData
         public static int GetEndOfFileOffset(byte[] fileDescriptorRecord, int recordSize)
         {
             // recordSize is not used. Byte 16 alone holds the offset.
-            int endOfFileOffset = (fileDescriptorRecord[16]);
-            return endOfFileOffset;
+            return fileDescriptorRecord[16];
         }
     }
 }

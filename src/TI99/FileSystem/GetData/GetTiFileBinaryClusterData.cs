@@ -88,9 +88,7 @@ namespace Web99.TI99.FileSystem.GetData
             int byte1 = filedescriptorrecord[start];
             int byte2 = filedescriptorrecord[start + 1];
 
-            int result = (byte2 & 15)*256 + byte1;
-
-            return result;
+            return (byte2 & 15)*256 + byte1;
         }
 
         /// <summary>
@@ -106,8 +104,7 @@ namespace Web99.TI99.FileSystem.GetData
             {
                 previousClusterOffset = CalculateOffset(filedescriptorrecord, cluster - 1);
             }
-            int result = clusterOffset - previousClusterOffset - 1;
-            return result;
+            return clusterOffset - previousClusterOffset - 1;
         }
 
         /// <summary>
@@ -120,8 +117,7 @@ namespace Web99.TI99.FileSystem.GetData
             int byte2 = filedescriptorrecord[start + 1];
             int byte3 = filedescriptorrecord[start + 2];
 
-            int result = byte3*16 + (byte2 & 240)/16;
-            return result;
+            return byte3*16 + (byte2 & 240)/16;
         }
 
         /// <summary>

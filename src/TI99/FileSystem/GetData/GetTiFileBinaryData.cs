@@ -107,8 +107,7 @@ namespace Web99.TI99.FileSystem.GetData
                 && dataType == DataTypes.Display
                 && logicalrecords.RecordType == RecordTypes.Fixed)
             {
-                type = "PROGRAM";
-                return type;
+                return "PROGRAM";
             }
             if (fileType == FileTypes.DataFile
                 && dataType == DataTypes.Display
@@ -158,8 +157,7 @@ namespace Web99.TI99.FileSystem.GetData
 
                 return type;
             }
-            type = "UNKNOWN";
-            return type;
+            return "UNKNOWN";
         }
 
         /// <summary>

@@ -9,9 +9,7 @@ namespace Web99.TI99.FileSystem.GetData
         /// </summary>
         public static FileTypeBase GetFileType(byte[] binary)
         {
-            FileTypeBase program = BasicParsing.ParseBasic(binary);
-
-            return program;
+            return BasicParsing.ParseBasic(binary);
         }
     }
 }
