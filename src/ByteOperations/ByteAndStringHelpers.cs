@@ -146,9 +146,9 @@ namespace Web99.ByteOperations {
 		/// <exception cref="ArgumentNullException" />
 		/// <exception cref="ArgumentOutOfRangeException" />
 		public static int ReadSingleByte(FileStream filestream, int position) {
-			Web99.Diagnostics.Assert.ArgumentNotNull(filestream, "filestream");
+			Assert.ArgumentNotNull(filestream, "filestream");
 			// Position is an int boxed to object, so it is never null and this check never throws.
-			Web99.Diagnostics.Assert.ArgumentNotNull(position, "position");
+			Assert.ArgumentNotNull(position, "position");
 
 			// Position equal to the length passes, and ReadByte then returns -1 for end of stream.
 			if (filestream.Length < position) {
@@ -168,9 +168,9 @@ namespace Web99.ByteOperations {
 		/// <exception cref="ArgumentNullException" />
 		/// <exception cref="ArgumentOutOfRangeException" />
 		public static byte[] ReadMultipleByte(this FileStream filestream, int position, int length) {
-			Web99.Diagnostics.Assert.ArgumentNotNull(filestream, "filestream");
-			Web99.Diagnostics.Assert.ArgumentNotNull(position, "position");
-			Web99.Diagnostics.Assert.ArgumentNotNull(length, "length");
+			Assert.ArgumentNotNull(filestream, "filestream");
+			Assert.ArgumentNotNull(position, "position");
+			Assert.ArgumentNotNull(length, "length");
 
 			// Reading exactly up to the end of the file is allowed; only position + length past
 			// the end throws.
@@ -195,8 +195,8 @@ namespace Web99.ByteOperations {
 		/// <exception cref="ArgumentNullException" />
 		/// <exception cref="ArgumentOutOfRangeException" />
 		public static int ReadNumberFromWord(byte[] bytearray, int position) {
-			Web99.Diagnostics.Assert.ArgumentNotNull(bytearray, "bytearray");
-			Web99.Diagnostics.Assert.ArgumentNotNull(position, "position");
+			Assert.ArgumentNotNull(bytearray, "bytearray");
+			Assert.ArgumentNotNull(position, "position");
 
 			// Both bytes of the word must lie in the array.
 			if (bytearray.Length < position + 2) {
@@ -216,8 +216,8 @@ namespace Web99.ByteOperations {
 		/// <exception cref="ArgumentNullException" />
 		/// <exception cref="ArgumentOutOfRangeException" />
 		public static int ReadNumberFromInversedWord(byte[] bytearray, int position) {
-			Web99.Diagnostics.Assert.ArgumentNotNull(bytearray, "bytearray");
-			Web99.Diagnostics.Assert.ArgumentNotNull(position, "position");
+			Assert.ArgumentNotNull(bytearray, "bytearray");
+			Assert.ArgumentNotNull(position, "position");
 
 			if (bytearray.Length < position + 2) {
 				throw new ArgumentOutOfRangeException("position", "The system has tried to read beyond the end of a bytearray");

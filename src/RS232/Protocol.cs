@@ -182,8 +182,8 @@ namespace Web99.RS232
 			var numberBytes = new byte[2] { sectors, bytes };
 			var numberBytesCrc = Crc.ComputeChecksumBytes(numberBytes);
 			var header = new byte[4];
-			System.Buffer.BlockCopy(numberBytes, 0, header, 0, 2);
-			System.Buffer.BlockCopy(numberBytesCrc, 0, header, 2, 2);
+			Buffer.BlockCopy(numberBytes, 0, header, 0, 2);
+			Buffer.BlockCopy(numberBytesCrc, 0, header, 2, 2);
 			TransmitBytes(session.SerialPort, header);
 		}
 
@@ -193,8 +193,8 @@ namespace Web99.RS232
 			var array = GetFileSector(file, sector);
 			var crc = Crc.ComputeChecksumBytes(array);
 			var arrayAndCrc = new byte[array.Length + 2];
-			System.Buffer.BlockCopy(array, 0, arrayAndCrc, 0, array.Length);
-			System.Buffer.BlockCopy(crc, 0, arrayAndCrc, array.Length, 2);
+			Buffer.BlockCopy(array, 0, arrayAndCrc, 0, array.Length);
+			Buffer.BlockCopy(crc, 0, arrayAndCrc, array.Length, 2);
 			TransmitBytes(port, arrayAndCrc);
 		}
 
@@ -269,10 +269,10 @@ namespace Web99.RS232
 					// Each record is one length byte followed by the filename, sectors and type.
 					// The length counts only the payload, so a payload over 255 bytes wraps.
 					var record = new byte[filename.Length + sectors.Length + type.Length + 1];
-					System.Buffer.BlockCopy(new byte[] { (byte)(filename.Length + sectors.Length + type.Length) }, 0, record, 0, 1);
-					System.Buffer.BlockCopy(filename, 0, record, 1, filename.Length);
-					System.Buffer.BlockCopy(sectors, 0, record, 1 + filename.Length, sectors.Length);
-					System.Buffer.BlockCopy(type, 0, record, 1 + filename.Length + sectors.Length, type.Length);
+					Buffer.BlockCopy(new byte[] { (byte)(filename.Length + sectors.Length + type.Length) }, 0, record, 0, 1);
+					Buffer.BlockCopy(filename, 0, record, 1, filename.Length);
+					Buffer.BlockCopy(sectors, 0, record, 1 + filename.Length, sectors.Length);
+					Buffer.BlockCopy(type, 0, record, 1 + filename.Length + sectors.Length, type.Length);
 					TransmitBytes(session.SerialPort, record);
 					// Gives the TI 800 ms to handle each record before the next one is sent.
 					Thread.Sleep(800);

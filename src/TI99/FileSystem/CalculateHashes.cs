@@ -31,8 +31,8 @@ namespace Web99.TI99.FileSystem
             // and the disk hash is copied from offset 16, so it overwrites them or ends 10 bytes
             // early.
             var fileAndDiskHashBytes = new byte[16 + 10 + diskBytes.Length];
-            System.Buffer.BlockCopy(tiFileBytes, 0, fileAndDiskHashBytes, 0, tiFileBytes.Length);
-            System.Buffer.BlockCopy(diskBytes, 0, fileAndDiskHashBytes, tiFileBytes.Length, diskBytes.Length);
+            Buffer.BlockCopy(tiFileBytes, 0, fileAndDiskHashBytes, 0, tiFileBytes.Length);
+            Buffer.BlockCopy(diskBytes, 0, fileAndDiskHashBytes, tiFileBytes.Length, diskBytes.Length);
             return BitConverter.ToString(md5.ComputeHash(fileAndDiskHashBytes)).Replace("-", String.Empty);
         }
 
@@ -44,8 +44,8 @@ namespace Web99.TI99.FileSystem
             // 16 hash bytes plus 10 filename bytes. A filename longer than 10 bytes throws, and a
             // shorter one leaves zero padding.
             var binaryHashAndFileNameBytes = new byte[26];
-            System.Buffer.BlockCopy(tiFileHashByteArray, 0, binaryHashAndFileNameBytes, 0, 16);
-            System.Buffer.BlockCopy(fileNameByteArray, 0, binaryHashAndFileNameBytes, 16, fileNameByteArray.Length);
+            Buffer.BlockCopy(tiFileHashByteArray, 0, binaryHashAndFileNameBytes, 0, 16);
+            Buffer.BlockCopy(fileNameByteArray, 0, binaryHashAndFileNameBytes, 16, fileNameByteArray.Length);
 
             return BitConverter.ToString(md5.ComputeHash(binaryHashAndFileNameBytes)).Replace("-", String.Empty);
         }

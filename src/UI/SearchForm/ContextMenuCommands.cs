@@ -129,7 +129,7 @@ namespace Web99.UI.SearchForm
             filename = filename.Replace("\u001f", "~");
 
             // An existing file of the same name is overwritten.
-            FileStream stream = System.IO.File.Create(string.Format("{0}\\{1}", Web99.Properties.Settings.Default.Classic99Path, filename));
+            FileStream stream = File.Create(string.Format("{0}\\{1}", Web99.Properties.Settings.Default.Classic99Path, filename));
             stream.Write(finalStream, 0, finalStream.Length);
             stream.Close();
         }

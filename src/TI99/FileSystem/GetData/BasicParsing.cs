@@ -71,7 +71,7 @@ namespace Web99.TI99.FileSystem.GetData
 
                 // Line numbers must not decrease in reading order, otherwise the image is rejected
                 // as not BASIC.
-                if ((counter > 1))
+                if (counter > 1)
                     if (lineNumber < lineNumberTableLookUp[counter - 1].Value)
                         return null;
 
