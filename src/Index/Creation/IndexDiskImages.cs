@@ -5,7 +5,6 @@ using System.IO;
 using Web99.TI99.FileSystem.Entities;
 using Web99.Index.Documents.Add;
 using Web99.UI;
-using Version = Lucene.Net.Util.LuceneVersion;
 
 namespace Web99.Index.Creation {
 

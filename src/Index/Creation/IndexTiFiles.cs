@@ -8,7 +8,6 @@ using Web99.Index.Documents;
 using Web99.Index.Documents.Add;
 using Web99.TI99.FileSystem.Entities;
 using Field = Lucene.Net.Documents.Field;
-using Version = Lucene.Net.Util.LuceneVersion;
 using Web99.TI99.FileSystem.GetData;
 
 namespace Web99.Index.Creation {

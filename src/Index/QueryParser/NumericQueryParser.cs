@@ -1,6 +1,6 @@
 using Lucene.Net.Analysis;
 using Lucene.Net.Search;
-using Version = Lucene.Net.Util.LuceneVersion;
+using Lucene.Net.Util;
 
 namespace Web99.Index.QueryParser {
 	/// <summary>
@@ -8,7 +8,7 @@ namespace Web99.Index.QueryParser {
 	/// keep text ranges.
 	/// </summary>
 	public class NumericQueryParser : Lucene.Net.QueryParsers.Classic.QueryParser {
-		public NumericQueryParser(Version matchVersion, string field, Lucene.Net.Analysis.Analyzer analyzer)
+		public NumericQueryParser(LuceneVersion matchVersion, string field, Lucene.Net.Analysis.Analyzer analyzer)
 			: base(matchVersion, field, analyzer) {
 		}
 

@@ -9,7 +9,7 @@ using Lucene.Net.Search;
 using ScintillaNET;
 using Web99.Index.QueryParser;
 using Web99.TI99.FileSystem.GetData;
-using Version = Lucene.Net.Util.LuceneVersion;
+using Lucene.Net.Util;
 using Web99.Index.Analyzer;
 
 namespace Web99.Index.Search {
@@ -73,7 +73,7 @@ namespace Web99.Index.Search {
 			var analyzer = new TiFileAnalyzer();
 
 			// Parse Query
-			var numericQueryParser = new NumericQueryParser(Version.LUCENE_30, "", analyzer);
+			var numericQueryParser = new NumericQueryParser(LuceneVersion.LUCENE_30, "", analyzer);
 			numericQueryParser.LowercaseExpandedTerms = false;
 			numericQueryParser.AllowLeadingWildcard = true;
 			var parsedQuery = numericQueryParser.Parse(input);

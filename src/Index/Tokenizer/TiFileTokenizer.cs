@@ -1,7 +1,6 @@
 using System.IO;
 using Lucene.Net.Analysis;
 using Lucene.Net.Util;
-using Version = Lucene.Net.Util.LuceneVersion;
 
 namespace Web99.Index.Tokenizer
 {

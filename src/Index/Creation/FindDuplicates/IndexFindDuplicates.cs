@@ -5,7 +5,6 @@ using Web99.UI;
 using System.Linq;
 using Lucene.Net.Documents;
 using Field = Lucene.Net.Documents.Field;
-using Version = Lucene.Net.Util.LuceneVersion;
 
 // The index can contain duplicates Disk Images or TiFiles that are essentually the same bits but
 // have different characteristics such as filenames. It is desirable to have a clear repository of

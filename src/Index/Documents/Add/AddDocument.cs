@@ -10,7 +10,6 @@ using Web99.Index.Creation;
 using Web99.Index.Tokenizer;
 using Web99.TI99.FileSystem.Entities;
 using Web99.TI99.FileSystem.GetData;
-using Version = Lucene.Net.Util.LuceneVersion;
 
 namespace Web99.Index.Documents.Add {
 	/// <summary>
