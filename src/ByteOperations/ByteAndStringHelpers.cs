@@ -111,7 +111,7 @@ namespace Web99.ByteOperations {
 		/// An integer representing the position within this instance of the first occurrence of the specified 
 		/// object if that object is found, or -1 if that object is not found.
 		/// </returns>
-		public static int GetFirstOccurance(byte byteToFind, byte[] byteArray, int offset) {
+		public static int GetFirstOccurrence(byte byteToFind, byte[] byteArray, int offset) {
 			// Array.IndexOf throws if the offset is beyond the array length; an offset equal to
 			// the length returns -1.
 			return Array.IndexOf(byteArray, byteToFind, offset);

@@ -72,14 +72,14 @@ namespace Web99.TI99.FileSystem.GetData {
 
                 // Extends the address array if there is already a line definition pointer
                 if (_lineNumberTable.ContainsKey(linenumber)) {
-                    int[] oldadress = _lineNumberTable[linenumber];
-                    int[] newadresses = new int[oldadress.Length + 1];
+                    int[] oldAddresses = _lineNumberTable[linenumber];
+                    int[] newAddresses = new int[oldAddresses.Length + 1];
 
-                    oldadress.CopyTo(newadresses, 0);
-                    newadresses.SetValue(endaddress, newadresses.Length - 1);
+                    oldAddresses.CopyTo(newAddresses, 0);
+                    newAddresses.SetValue(endaddress, newAddresses.Length - 1);
 
                     _lineNumberTable.Remove(linenumber);
-                    _lineNumberTable.Add(linenumber, newadresses);
+                    _lineNumberTable.Add(linenumber, newAddresses);
                 }
                 else {
                     _lineNumberTable.Add(linenumber, new int[] { endaddress });
