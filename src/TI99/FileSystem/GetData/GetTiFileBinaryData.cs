@@ -194,8 +194,8 @@ namespace Web99.TI99.FileSystem.GetData
                 return 0;
             }
             int clusters = logicalRecords.NumberOfLevel3Records/logicalRecords.NumberOfRecordsPerAu;
-            int clusterMultiplication = clusters*logicalRecords.NumberOfRecordsPerAu;
-            int remainder = logicalRecords.NumberOfLevel3Records - clusterMultiplication;
+            int recordsInWholeClusters = clusters*logicalRecords.NumberOfRecordsPerAu;
+            int remainder = logicalRecords.NumberOfLevel3Records - recordsInWholeClusters;
             // A remainder from whole-number division lies from 0 up to one less than the divisor,
             // so these two early returns cannot fire with positive counts.
             if (remainder < 0)
